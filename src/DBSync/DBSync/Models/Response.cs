@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+
+namespace DBSync.Models
+{
+    /// <summary>
+    /// 暂时用于webapi的响应类
+    /// </summary>
+    public class Response
+    {
+        public bool IsSuccess { get; set; }
+
+        public string Message { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 语言
+/// </summary>
+public enum LanguageEnum
+{
+    Chinese,
+    English,
+}

@@ -1,0 +1,28 @@
+using DBSync.Util;
+using DBSync.Views;
+using HandyControl.Controls;
+using HandyControl.Data;
+using System.Security.Policy;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace DBSync.Views
+{
+    /// <summary>
+    /// Error.xaml 的交互逻辑
+    /// </summary>
+    public partial class Error : HandyControl.Controls.Window
+    {
+        private Language.ILanguage lang { get; } = Language.Factory.Instance();
+
+        public Error()
+        {
+            InitializeComponent();
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+    }
+}
