@@ -1,9 +1,9 @@
-using HandyControl.Data;
 using Newtonsoft.Json;
 using Prism.Ioc;
 using Prism.Unity;
 using System.Threading;
 using System.Windows;
+using DBSync.ViewModels;
 using DBSync.Views;
 
 namespace DBSync
@@ -15,7 +15,7 @@ namespace DBSync
     {
         private static Mutex IMutex;
 
-        private Language.ILanguage lang { get; } = Language.Factory.Instance();
+        private Language.ILanguage lang { get; } = Language.LanguageService.Instance.lang;
 
         protected override Window CreateShell()
         {
@@ -24,6 +24,9 @@ namespace DBSync
 
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
+            containerRegistry.RegisterDialog<SyncJobForm, SyncJobFormViewModel>("SyncJobFormView");
+            containerRegistry.RegisterDialog<Entitlement, EntitlementViewModel>("EntitlementView");
+            containerRegistry.RegisterDialog<GlobalParam, GlobalParamViewModel>(nameof(GlobalParam));
         }
 
         protected override void OnStartup(StartupEventArgs e)

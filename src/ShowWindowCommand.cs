@@ -13,7 +13,7 @@ namespace DBSync
         /// </summary>
         public void Execute(object parameter)
         {
-            MainWindow mw = MainWindow.Instance;
+            Views.MainWindow mw = Views.MainWindow.Instance;
             mw.Show();
             mw.WindowState = System.Windows.WindowState.Normal;
         }

@@ -18,7 +18,9 @@ namespace DBSync.Common {
                 return FS[key];
             } else {
                 var orm = new FreeSqlBuilder()
-                    .UseConnectionString(GetDataType(dbtype), $"Data Source={ip},{port};Initial Catalog={db};User ID={username};Password={password};"
+                    .UseConnectionString(GetDataType(dbtype), dbtype == "MySql" ? $"Server={ip};Port={port};Database={db};User ID={username};Password={password};"
+                        : dbtype == "PostgreSQL" ? $"Host={ip};Port={port};Database={db};Username={username};Password={password};"
+                        : $"Data Source={ip},{port};Initial Catalog={db};User ID={username};Password={password};"
                     )
                     .Build();
                 FS.Add(key, orm);

@@ -101,5 +101,13 @@ namespace DBSync.Language
             String.Format("处理异常：{0},源和目标索引列数量不相同", message);
         public string How_many_times_to_retry(int TryCount)=> String.Format("循环{0}次尝试运行任务，如果失败，则运行中间件", TryCount);
         public string Are_you_sure_you_want_to_batch_set_the_period(int BatchPeriod) => String.Format("是否确定批量设置间隔 {0}", BatchPeriod);
+        public string CurrentTrialText => "当前授权";
+        public string ConfirmText => "确定";
+        public string JobSyncFailHint => "运行失败";
+        public string FlushSyncSuccessHint => "刷新成功";
+        public string FlushSyncFailHint => "刷新失败";
+        public string MirrorSyncSuccessHint => "镜像同步成功";
+        public string MirrorSyncFailHint => "镜像同步失败";
+        public string MongodbHasHint => "不支持MongoDB";
     }
 }

@@ -119,5 +119,13 @@ namespace DBSync.Language {
 
         public string Are_you_sure_you_want_to_batch_set_the_period(int BatchPeriod) =>
             $"Are you sure you want to batch set the period to {BatchPeriod}?";
+        public string CurrentTrialText => "Current licence";
+        public string ConfirmText => "OK";
+        public string JobSyncFailHint => "Run failed";
+        public string FlushSyncSuccessHint => "Refresh succeeded";
+        public string FlushSyncFailHint => "Refresh failed";
+        public string MirrorSyncSuccessHint => "Mirror sync succeeded";
+        public string MirrorSyncFailHint => "Mirror sync failed";
+        public string MongodbHasHint => "MongoDB is not supported";
     }
 }

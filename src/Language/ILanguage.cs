@@ -88,5 +88,13 @@ namespace DBSync.Language
         string Increment_must_less_than_TimeOptimizationCount { get; }
         string How_many_times_to_retry(int TryCount);
         string Are_you_sure_you_want_to_batch_set_the_period(int BatchPeriod);
+        string CurrentTrialText { get; }
+        string ConfirmText { get; }
+        string JobSyncFailHint { get; }
+        string FlushSyncSuccessHint { get; }
+        string FlushSyncFailHint { get; }
+        string MirrorSyncSuccessHint { get; }
+        string MirrorSyncFailHint { get; }
+        string MongodbHasHint { get; }
     }
 }

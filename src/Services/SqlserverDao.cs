@@ -36,18 +36,18 @@ namespace DBSync.Services
         /// </summary>
         public string GetTargetWhereSql(List<FieldMap> FieldMapList,DataRow dr)
         {
-            var targetsqlList = FieldMapList.Where(x => x.sourceIsPrimary || (x.sourceIsUnique && x.key == 1) || x.sourceIsAutoId).ToList();
+            var targetsqlList = FieldMapList.Where(x => x.SourceIsPrimary || (x.SourceIsUnique && x.Key == 1) || x.SourceIsAutoIncrement).ToList();
             
-            return String.Join(" and ", targetsqlList.Select(p => $"{this.lq(p)}= {this.GetParam(dr[p.sourceName], p.sourceType)}"));
+            return String.Join(" and ", targetsqlList.Select(p => $"{this.lq(p)}= {this.GetParam(dr[p.SourceColumn], p.SourceDataType)}"));
         }
         /// <summary>
         /// 目标数据库
         /// </summary>
         public string GetSourceWhereSql(List<FieldMap> FieldMapList, DataRow dr)
         {
-            var targetsqlList = FieldMapList.Where(x => (x.targetIsUnique && x.key == 2 )).ToList();
+            var targetsqlList = FieldMapList.Where(x => (x.TargetIsUnique && x.Key == 2 )).ToList();
 
-            return String.Join(" and ", targetsqlList.Select(p => $"{this.lq(p)}= {this.GetParam(dr[p.targetName], p.targetType)}"));
+            return String.Join(" and ", targetsqlList.Select(p => $"{this.lq(p)}= {this.GetParam(dr[p.TargetField.Name], p.TargetField.DataType)}"));
         }
 
         /// <summary>
@@ -68,9 +68,7 @@ namespace DBSync.Services
         /// </summary>
         public string Get_DeleteTriggerName(SyncJob model)
         {
-            if (!string.IsNullOrEmpty(model.triggerName))
-                return model.triggerName;
-            return "dbsy_d_" + this.SubString(model.table, 25);
+            return "dbsy_d_" + this.SubString(model.SourceTable, 25);
 
         }
 
@@ -79,9 +77,7 @@ namespace DBSync.Services
         /// </summary>
         public string Get_UpdateIdTriggerName(SyncJob model)
         {
-            if(!string.IsNullOrEmpty(model.updateTriggerName))
-               return  model.updateTriggerName;
-            return "dbsy_i_" + this.SubString(model.table, 25);
+            return "dbsy_i_" + this.SubString(model.SourceTable, 25);
         }
 
         /// <summary>
@@ -89,7 +85,7 @@ namespace DBSync.Services
         /// </summary>
         public string Get_SourceDeleteRecordTableName(SyncJob model)
         {
-            return "delrecord_" + this.SubString(model.table, 60);
+            return "delrecord_" + this.SubString(model.SourceTable, 60);
 
 
         }
@@ -98,9 +94,9 @@ namespace DBSync.Services
         /// </summary>
         public string Get_TargetDeleteRecordTableName(SyncJob model)
         {
-            if (!string.IsNullOrEmpty(model.toTable))
-                return "delrecord_" + this.SubString(model.toTable, 60); ;
-            return "delrecord_" + this.SubString(model.table, 60);
+            if (!string.IsNullOrEmpty(model.TargetTable))
+                return "delrecord_" + this.SubString(model.TargetTable, 60); ;
+            return "delrecord_" + this.SubString(model.SourceTable, 60);
 
 
         }
@@ -323,25 +319,25 @@ namespace DBSync.Services
         {
             
             string sql;
-            var targetsqlList = FieldMapList.Where(x => (x.targetIsPrimary || (x.targetIsUnique && x.key == 1) || x.targetIsAutoId) && x.targetField != SystemVariable.targetpri).ToList();
+            var targetsqlList = FieldMapList.Where(x => (x.TargetField.IsPrimary == true || (x.TargetIsUnique && x.Key == 1) || x.TargetField.IsAutoIncrement == true) && x.TargetField.Name != SystemVariable.targetpri).ToList();
 
-            List<string> sqls = FieldMapList.Where(x => x.targetField != SystemVariable.targetpri).Select(p => $"t.{this.lq(p)} {this.lq(p.targetName)}").ToList();
-            List<string> sqls2 = FieldMapList.Where(x => x.sourceName != SystemVariable.sourcepri).Select(p => $"s.{this.lq(p)}={this.lq(p.sourceName)}").ToList();
+            List<string> sqls = FieldMapList.Where(x => x.TargetField.Name != SystemVariable.targetpri).Select(p => $"t.{this.lq(p)} {this.lq(p.TargetField.Name)}").ToList();
+            List<string> sqls2 = FieldMapList.Where(x => x.SourceColumn != SystemVariable.sourcepri).Select(p => $"s.{this.lq(p)}={this.lq(p.SourceColumn)}").ToList();
 
-            string sql2 = IsExistTargetTime ? $"{(String.Concat(dbname, "."))}dbo.{tableName} t with (nolock) right join {(String.Concat(dbname, ".."))}dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.sourceName) + "=t." + this.lq(x.targetName)))} where (s.{this.lq(SystemVariable.sourceTime)}>'{start}' or s.{this.lq(SystemVariable.sourceTime)}<='{end}')" : $"{(String.Concat(dbname, "."))}dbo.{tableName} t with (nolock) right join {(String.Concat(dbname, ".."))}dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.sourceName) + "=t." + this.lq(x.targetName)))} where (1=1)";
+            string sql2 = IsExistTargetTime ? $"{(String.Concat(dbname, "."))}dbo.{tableName} t with (nolock) right join {(String.Concat(dbname, ".."))}dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (s.{this.lq(SystemVariable.sourceTime)}>'{start}' or s.{this.lq(SystemVariable.sourceTime)}<='{end}')" : $"{(String.Concat(dbname, "."))}dbo.{tableName} t with (nolock) right join {(String.Concat(dbname, ".."))}dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (1=1)";
 
             var sql3 = $" and t.[{SystemVariable.targetpri}] is null";
             //数据块优化查询
             if (!string.IsNullOrEmpty(condition))
                 sql2 = sql2 + " and " + condition;
             //表缺少对比字段
-            if (FieldMapList.Find(x => x.sourceField == SystemVariable.sourceTime) == null || FieldMapList.Find(x => x.targetField == SystemVariable.targetTime) == null)
+            if (FieldMapList.Find(x => x.SourceColumn == SystemVariable.sourceTime) == null || FieldMapList.Find(x => x.TargetField.Name == SystemVariable.targetTime) == null)
             {
-                sql = $@"select {String.Join(",", sqls)}  from {sql2} and (cast(s.{this.lq(SystemVariable.sourceTime)} as {this.GetDataTypeString(FieldMapList.Find(x=>x.sourceField== SystemVariable.sourceTime))})<>cast(t.{this.lq(SystemVariable.targetTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.targetField == SystemVariable.targetTime))}) or (t.[{SystemVariable.targetpri}] is null) )";
+                sql = $@"select {String.Join(",", sqls)}  from {sql2} and (cast(s.{this.lq(SystemVariable.sourceTime)} as {this.GetDataTypeString(FieldMapList.Find(x=>x.SourceColumn== SystemVariable.sourceTime))})<>cast(t.{this.lq(SystemVariable.targetTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.TargetField.Name == SystemVariable.targetTime))}) or (t.[{SystemVariable.targetpri}] is null) )";
             }
             else
             {
-                sql = $"select top {PageSize} {String.Join(",", sqls)}  from {sql2} and (cast(s.{this.lq(SystemVariable.sourceTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.sourceField == SystemVariable.sourceTime))})<cast(t.{this.lq(SystemVariable.targetTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.targetField == SystemVariable.targetTime))}){sql3})";
+                sql = $"select top {PageSize} {String.Join(",", sqls)}  from {sql2} and (cast(s.{this.lq(SystemVariable.sourceTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.SourceColumn == SystemVariable.sourceTime))})<cast(t.{this.lq(SystemVariable.targetTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.TargetField.Name == SystemVariable.targetTime))}){sql3})";
 
             }
 
@@ -411,6 +407,22 @@ namespace DBSync.Services
         {
             
             return this.fs.Ado.ExecuteDataTable(sql);
+        }
+
+        /// <summary>
+        /// 执行查询
+        /// </summary>
+        public DataTable ExecuteDataTable(string sql)
+        {
+            return this.fs.Ado.ExecuteDataTable(sql);
+        }
+
+        /// <summary>
+        /// 异步执行查询
+        /// </summary>
+        public System.Threading.Tasks.Task<DataTable> ExecuteDataTableAsync(string sql)
+        {
+            return this.fs.Ado.ExecuteDataTableAsync(sql);
         }
 
         /// <summary>
@@ -503,6 +515,82 @@ namespace DBSync.Services
         private string lq(ColumnInfo p)
         {
             return $"[{p.Name}]";
+        }
+
+        /// <summary>
+        /// 添加左右括号（名称）
+        /// </summary>
+        private string lq(string name)
+        {
+            return $"[{name}]";
+        }
+
+        /// <summary>
+        /// 添加左右括号（映射的目标字段）
+        /// </summary>
+        private string lq(FieldMap p)
+        {
+            return $"[{p.TargetField.Name}]";
+        }
+
+        /// <summary>
+        /// 截取名称到最大长度，用于触发器名和表名
+        /// </summary>
+        private string SubString(string s, int maxLength)
+        {
+            s = (s ?? "").Replace("[", "").Replace("]", "").Replace(".", "_");
+            return s.Length > maxLength ? s.Substring(0, maxLength) : s;
+        }
+
+        /// <summary>
+        /// 行值转为SQL字面量
+        /// </summary>
+        private string GetParam(object value, string dataType)
+        {
+            if (value == null || value == DBNull.Value)
+                return "null";
+            if (value is DateTime time)
+                return $"'{time:yyyy-MM-dd HH:mm:ss.fff}'";
+            if (value is bool b)
+                return b ? "1" : "0";
+            if (value is string || value is Guid || value is char)
+                return $"N'{value.ToString().Replace("'", "''")}'";
+            return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// 列的数据类型（建表用，字符类型带长度）
+        /// </summary>
+        private string GetDataType(ColumnInfo p)
+        {
+            var type = GetDataTypeString(p);
+            return type.EndsWith("char") || type.EndsWith("binary") ? $"{type}(200)" : type;
+        }
+
+        /// <summary>
+        /// 列的数据类型名称
+        /// </summary>
+        private string GetDataTypeString(ColumnInfo p)
+        {
+            return string.IsNullOrEmpty(p?.DataType) ? "nvarchar" : p.DataType.ToLower();
+        }
+
+        /// <summary>
+        /// 映射字段的数据类型名称（找不到映射时按datetime比较）
+        /// </summary>
+        private string GetDataTypeString(FieldMap p)
+        {
+            return string.IsNullOrEmpty(p?.SourceDataType) ? "datetime" : p.SourceDataType.ToLower();
+        }
+
+        /// <summary>
+        /// 主键表达式转为字符串表达式
+        /// </summary>
+        private string ConvertPrimaryToString(string expr, string dataType)
+        {
+            if (dataType.Contains("date") || dataType.Contains("time"))
+                return $"convert(varchar(50),{expr},121)";
+            return dataType.Contains("char") ? expr : $"cast({expr} as varchar(100))";
         }
     }
 }

@@ -1,6 +1,4 @@
-using DBSync.Util;
 using HandyControl.Controls;
-using HandyControl.Data;
 using Prism.Commands;
 using Prism.Ioc;
 using Prism.Mvvm;
@@ -88,7 +86,7 @@ namespace DBSync.ViewModels
             get { return mRegisterCommand; }
         }
 
-        private ILanguage lang { get; } = Language.Factory.Instance();
+        private ILanguage lang { get; } = LanguageService.Instance.lang;
 
         public EntitlementViewModel()
         {

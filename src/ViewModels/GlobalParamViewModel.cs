@@ -1,7 +1,5 @@
 using DBSync.Models;
-using DBSync.Util;
 using HandyControl.Controls;
-using HandyControl.Data;
 using Prism.Commands;
 using Prism.Ioc;
 using Prism.Mvvm;
@@ -63,7 +61,7 @@ namespace DBSync.ViewModels
             get { return mSaveCommand; }
         }
 
-        private ILanguage lang { get; } = Language.Factory.Instance();
+        private ILanguage lang { get; } = LanguageService.Instance.lang;
         public GlobalParamViewModel()
         {
             mSaveCommand = new DelegateCommand<SyncJob>(Save);

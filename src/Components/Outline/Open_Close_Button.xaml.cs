@@ -1,4 +1,3 @@
-using DBSync.Types;
 using System.Windows;
 using System.Windows.Controls;
 

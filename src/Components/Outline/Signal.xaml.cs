@@ -1,6 +1,4 @@
-using DBSync.Types;
 using DBSync.ViewModels;
-using HandyControl.Data;
 using System.Windows;
 using System.Windows.Controls;
 

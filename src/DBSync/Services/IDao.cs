@@ -128,6 +128,10 @@ namespace DBSync.Services
         /// <returns></returns>
         DataTable ExecuteDataTable(string dbname, string sql);
 
+        DataTable ExecuteDataTable(string sql);
+
+        System.Threading.Tasks.Task<DataTable> ExecuteDataTableAsync(string sql);
+
         /// <summary>
         /// 执行SQL
         /// </summary>

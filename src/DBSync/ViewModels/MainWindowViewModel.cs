@@ -1,4 +1,3 @@
-using DBSync.Command;
 using DBSync.DBOper;
 using DBSync.Entitys;
 using DBSync.Helper;
@@ -7,11 +6,10 @@ using DBSync.Language.Lp;
 using DBSync.Models;
 using DBSync.ViewModels.Components;
 using DBSync.Views;
-using DBSync.Views.SysSetView;
 using FreeSql.DataAnnotations;
 using HandyControl.Controls;
-using HandyControl.Data;
 using Newtonsoft.Json;
+using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Services.Dialogs;
 using System;
@@ -32,7 +30,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Threading;
-using static DBSync.Views.BaseView.NavigationWindow;
 using Keyboard = System.Windows.Input.Keyboard;
 
 namespace DBSync.ViewModels
@@ -140,9 +137,11 @@ namespace DBSync.ViewModels
                 Title = CommonHelper.GetProductVersionName();
                 Title += valid ? $"（{lang.CurrentTrialText}：" + outmess + "）" : " （" + outmess + "）";
             }
+            LanguageList = new ObservableCollection<string> { nameof(Chinese), nameof(English) };
+            mSelLanguage = ConfigHelper.GetLanguageFromConfig();
             SyncJobList = new ObservableCollection<SyncJob>();
             // 查询数据
-            var companies = DatabaseHelper.GetSyncJobList(Guid.NewGuid(), CommonHelper.GetCompanyID(), Guid.NewGuid());
+            var companies = DatabaseHelper.GetSyncJobList();
             foreach (var company in companies)
             {
                 SyncJobList.Add(company);
@@ -151,8 +150,7 @@ namespace DBSync.ViewModels
             {
                 SyncJobList.Add(new SyncJob()
                 {
-                    JobCode = TranslationHelper.GetTranslation("empty", lang),
-                    JobName =TranslationHelper.GetTranslation("empty", lang)
+                    TaskName = TranslationHelper.GetTranslation("empty", lang)
                 });
             }
             // 设置数据过滤引擎
@@ -184,8 +182,7 @@ namespace DBSync.ViewModels
 
         private void SetLanguageService(string language)
         {
-            string resourceLanguage = $"DBSync;Component/Language/{language}.cs";
-            ILanguage languageService = (ILanguage)Application.LoadComponent(new Uri(resourceLanguage, UriKind.Relative));
+            ILanguage languageService = language == nameof(English) ? (ILanguage)English.Instance : Chinese.Instance;
 
             UnityHelper.ChangeLanguage(languageService);
 
@@ -194,9 +191,9 @@ namespace DBSync.ViewModels
 
         private void SetTaskStatusCount()
         {
-            SuccessCount = DatabaseHelper.GetSyncJobGroup(FilterTaskStatus.成功.ToString()).Count;
-            OfflineCount = DatabaseHelper.GetSyncJobGroup(FilterTaskStatus.离线.ToString()).Count;
-            ErrorCount = DatabaseHelper.GetSyncJobGroup(FilterTaskStatus.异常.ToString()).Count;
+            SuccessCount = SyncJobList.Count(p => p.StatusColor == "success");
+            OfflineCount = SyncJobList.Count(p => p.StatusColor == "offline");
+            ErrorCount = SyncJobList.Count(p => p.StatusColor == "error");
         }
 
         private Prism.Commands.DelegateCommand mOpenSyncJobFormCommand;
@@ -338,11 +335,10 @@ namespace DBSync.ViewModels
         public Prism.Commands.DelegateCommand BatchStopCommand => mBatchStopCommand ?? (mBatchStopCommand = new Prism.Commands.DelegateCommand(BatchStopJob));
         private Prism.Commands.DelegateCommand mOpenGlobalParamWinCommand;
         public Prism.Commands.DelegateCommand OpenGlobalParamWinCommand => mOpenGlobalParamWinCommand ?? (mOpenGlobalParamWinCommand = new Prism.Commands.DelegateCommand(OpenGlobalParamWin));
-        private bool mEnableTran=true;
         public bool EnableTran
         {
-            get { return mEnableTran; }
-            set { mEnableTran = value; }
+            get { return Common.Config.EnableTran; }
+            set { Common.Config.EnableTran = value; }
         }
         private Prism.Commands.DelegateCommand mEnableTranCommand;
         public Prism.Commands.DelegateCommand EnableTranCommand => mEnableTranCommand ?? (mEnableTranCommand = new Prism.Commands.DelegateCommand(EnableTran_Check));
@@ -396,16 +392,16 @@ namespace DBSync.ViewModels
                 {
                     PopWindowHelper.OpenNotifyPopWindow(
                     new PopWindowEntity(btnName: $"{lang.ConfirmText}",
-                                        popTitle: $"{lang.HintText}",
-                                        popContent: item.JobName + $" : {lang.DeleteHintText}?",
+                                        popTitle: $"{lang.TipCaption}",
+                                        popContent: item.TaskName + $" : {lang.Are_you_sure_you_want_to_delete_it}",
                                         maskChildContent: System.Windows.Application.Current?.MainWindow?.Content as UIElement)
                     {
                         Callback = () =>
                         {
+                            item.StopCommand.Execute();
                             SyncJobList.Remove(item);
-                            DatabaseHelper.DeleteSyncJob(item.JobId);
+                            DatabaseHelper.DeleteSyncJob(item.Id);
                             SetTaskStatusCount();
-                            ConfigHelper.DeleteSyncJob(item.JobId);
                         }
                     });
                 });
@@ -470,7 +466,7 @@ namespace DBSync.ViewModels
         /// </summary>
         private bool FilterDataPredicate(object item)
         {
-            switch (SelTaskStatus)
+            switch (LpCulture.Translate(nameof(Chinese), LpCulture.GetKey(SelTaskStatus)))
             {
                 case "全部":
                     {
@@ -499,7 +495,7 @@ namespace DBSync.ViewModels
                 return true;
 
             SyncJob fitem = item as SyncJob;
-            if (fitem != null && (fitem.JobCode.ToString().Contains(SearchText) || fitem.JobName.ToString().Contains(SearchText)))
+            if (fitem != null && (fitem.Id.ToString().Contains(SearchText) || fitem.TaskName?.Contains(SearchText) == true))
                 return true;
             return false;
         }
@@ -522,17 +518,16 @@ namespace DBSync.ViewModels
                     });
                     continue;
                 }
-                job.IsRunning = true;
                 job.IsError = false;
 
-                job.JobErrorMsg = TranslationHelper.GetTranslation("prepareStartText", lang);
-                if (!SyncJobManager.Instance().ContainsKey(job.JobId.ToString()))
+                job.Message = TranslationHelper.GetTranslation("prepareStartText", lang);
+                if (!job.IsRun)
                 {
-                    SyncJobManager.Instance().Add(job.JobId.ToString(), job);
+                    SyncJobManager.Instance()[job.Id.ToString()] = job;
 
                     Task.Factory.StartNew(() =>
                     {
-                        job.SyncJob.Start();
+                        job.StartCommand.Execute();
                         SetTaskStatusCount();
                     }, TaskCreationOptions.LongRunning);
                 }
@@ -559,21 +554,18 @@ namespace DBSync.ViewModels
                     });
                     continue;
                 }
-                job.IsRunning = false;
                 job.IsError = false;
 
-                job.JobErrorMsg = TranslationHelper.GetTranslation("prepareCloseText", lang);
+                job.Message = TranslationHelper.GetTranslation("prepareCloseText", lang);
 
                 Task.Factory.StartNew(() =>
                 {
-                    if (job.SyncJob != null && job.SyncJob.State)
+                    if (job.IsRun)
                     {
 
 
-                        job.SyncJob.Stop();
-                        job.SyncTrace.Source = null;
-                        job.SyncTraceList.Clear();
-                        SyncJobManager.Instance().Remove(job.JobId.ToString());
+                        job.StopCommand.Execute();
+                        SyncJobManager.Instance().Remove(job.Id.ToString());
                         SetTaskStatusCount();
                     }
                 }, TaskCreationOptions.LongRunning);
@@ -604,10 +596,9 @@ namespace DBSync.ViewModels
         private void OpenGlobalParamWin()
         {
             CheckEnterpriseLicense();
-            IDictionary keyValuePairs = new Hashtable();
-            var sqlSet = UnityHelper.ContainerInstance.Resolve<FieldMapSetting>();
+            var keyValuePairs = new DialogParameters();
             UnityHelper.ContainerInstance.Resolve<IDialogService>().ShowDialog(
-               nameof(GlobalSettingView),
+               nameof(GlobalParam),
                keyValuePairs,
                callbackResult =>
                {
@@ -616,7 +607,7 @@ namespace DBSync.ViewModels
                        if (callbackResult.Parameters.ContainsKey("status") && callbackResult.Parameters.GetValue<string>("status") == "OK")
                        {
                            // 引入全局配置
-                           var globalSetting = UnityHelper.ContainerInstance.Resolve<GlobalSetting>();
+                           var globalSetting = UnityHelper.ContainerInstance.Resolve<ConfigModel>();
                            ConfigHelper.ReadGlobalSetting(globalSetting);
                            // 重启应用程序
                            CommonHelper.RestartApp();
@@ -634,11 +625,11 @@ namespace DBSync.ViewModels
         private void EnableTran_Check()
         {
             CheckEnterpriseLicense();
-            if (SyncJobList.Count(p => p.IsRunning == true) > 0)
+            if (SyncJobList.Count(p => p.IsRun == true) > 0)
             {
-                SyncJobList.Where(p => p.IsRunning == true).ToList().ForEach(p =>
+                SyncJobList.Where(p => p.IsRun == true).ToList().ForEach(p =>
                 {
-                    p.SyncJob.EnableTran = EnableTran;
+                    p.Message = TranslationHelper.GetTranslation("sameTranHint", lang);
                 });
             }
             else if (SyncJobList.Count(p => p.Enabled == "true") > 0)
@@ -666,6 +657,33 @@ namespace DBSync.ViewModels
         private void SetBatchPeriod()
         {
             CheckEnterpriseLicense();
+            PopWindowHelper.OpenNotifyPopWindow(
+                new PopWindowEntity(btnName: lang.ConfirmText,
+                                    popTitle: lang.TipCaption,
+                                    popContent: lang.Are_you_sure_you_want_to_batch_set_the_period(BatchPeriod),
+                                    maskChildContent: System.Windows.Application.Current?.MainWindow?.Content as UIElement)
+                {
+                    Callback = () =>
+                    {
+                        foreach (var job in SyncJobList.Where(p => p.Id > 0))
+                        {
+                            job.Period = BatchPeriod;
+                            DatabaseHelper.SaveSyncJob(job);
+                        }
+                    }
+                });
+        }
+
+        /// <summary>
+        /// 表单保存后按本地存储刷新任务列表（运行中的任务保留原对象）
+        /// </summary>
+        private void OpenSyncJob()
+        {
+            var stored = DatabaseHelper.GetSyncJobList();
+            foreach (var job in SyncJobList.Where(p => !stored.Any(s => s.Id == p.Id)).ToList())
+                SyncJobList.Remove(job);
+            foreach (var job in stored.Where(s => !SyncJobList.Any(p => p.Id == s.Id)))
+                SyncJobList.Add(job);
         }
 
         #region 获取硬件信息
@@ -890,7 +908,7 @@ namespace DBSync.ViewModels
         {
 
             UnityHelper.ContainerInstance.Resolve<IDialogService>().ShowDialog(
-               nameof(SyncJobView),
+               "SyncJobFormView",
                new DialogParameters(),
                callbackResult =>
                {
@@ -899,42 +917,40 @@ namespace DBSync.ViewModels
         }
         private void ToggleSyncJob(SyncJob obj)
         {
-            obj.IsRunning = !obj.IsRunning;
-            switch (obj.IsRunning)
+            obj.IsRun = !obj.IsRun;
+            switch (obj.IsRun)
             {
                 case false:
-                    if (!SyncJobManager.Instance().ContainsKey(obj.JobId.ToString()))
+                    if (!SyncJobManager.Instance().ContainsKey(obj.Id.ToString()))
                     {
 
                         Task.Factory.StartNew(() =>
                         {
-                            SyncJobManager.Instance().Add(obj.JobId.ToString(), obj);
-                            obj.SyncJob.Start();
+                            SyncJobManager.Instance().Add(obj.Id.ToString(), obj);
+                            obj.StartCommand.Execute();
                             App.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 SetTaskStatusCount();
                             }));
                         });
                     }
-                    obj.IsRunning = true;
+                    obj.IsRun = true;
                     break;
                 case true:
-                    if (SyncJobManager.Instance().ContainsKey(obj.JobId.ToString()))
+                    if (SyncJobManager.Instance().ContainsKey(obj.Id.ToString()))
                     {
                         Task.Factory.StartNew(() =>
                         {
-                            obj.SyncJob.Stop();
+                            obj.StopCommand.Execute();
 
-                            obj.SyncTrace.Source = null;
-                            obj.SyncTraceList.Clear();
-                            SyncJobManager.Instance().Remove(obj.JobId.ToString());
+                            SyncJobManager.Instance().Remove(obj.Id.ToString());
                             App.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 SetTaskStatusCount();
                             }));
                         });
                     }
-                    obj.IsRunning = false;
+                    obj.IsRun = false;
                     break;
             }
 
@@ -952,7 +968,6 @@ namespace DBSync.ViewModels
                 });
                 return;
             }
-            ConsoleMessage.Error(CommonHelper.ToJson(obj));
             IDictionary dictionary = new Hashtable
                 {
                     { "OperType", OperTypeEnum.Edit },
@@ -1034,7 +1049,7 @@ namespace DBSync.ViewModels
 
         private void ShowJobSyncSuccess()
         {
-            Growl.Info(lang.JobSyncSuccessHint, "mainParentHandle");
+            Growl.Info(lang.Run_successfully, "mainParentHandle");
         }
 
         private void ShowJobSyncFail()

@@ -1,7 +1,5 @@
 using DBSync.ViewModels;
 using HandyControl.Controls;
-using HandyControl.Data;
-using DBSync.Util;
 using System.Windows;
 using System.Windows.Threading;
 using DBSync.Language;

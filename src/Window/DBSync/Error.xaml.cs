@@ -1,7 +1,5 @@
-using DBSync.Util;
 using DBSync.Views;
 using HandyControl.Controls;
-using HandyControl.Data;
 using System.Security.Policy;
 using System.Windows;
 using System.Windows.Threading;
@@ -13,7 +11,7 @@ namespace DBSync.Views
     /// </summary>
     public partial class Error : HandyControl.Controls.Window
     {
-        private Language.ILanguage lang { get; } = Language.Factory.Instance();
+        private DBSync.Language.ILanguage lang { get; } = DBSync.Language.LanguageService.Instance.lang;
 
         public Error()
         {

@@ -1,4 +1,3 @@
-using DBSync.Util;
 using DBSync.ViewModels;
 using HandyControl.Controls;
 using System.Windows;

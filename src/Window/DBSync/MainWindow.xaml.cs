@@ -18,8 +18,11 @@ namespace DBSync.Views
         //系统托盘
         private System.Windows.Forms.NotifyIcon notifyIcon;
 
+        public static MainWindow Instance { get; private set; }
+
         public MainWindow()
         {
+            Instance = this;
             InitializeComponent();
             InitMiniSystemTray();
         }
@@ -219,6 +222,14 @@ namespace DBSync.Views
         private void NotifyIcon_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             this.Show(sender, e);
+        }
+
+        /// <summary>
+        /// 下拉选择变化时执行其 Tag 绑定的命令
+        /// </summary>
+        private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((sender as FrameworkElement)?.Tag as ICommand)?.Execute(null);
         }
     } 
 }

@@ -1,6 +1,5 @@
 using DBSync.ViewModels;
 using HandyControl.Controls;
-using HandyControl.Data;
 using System.Security.Policy;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,6 +14,14 @@ namespace DBSync.Views
         public SyncJobForm()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// 下拉选择变化时执行其 Tag 绑定的命令
+        /// </summary>
+        private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((sender as FrameworkElement)?.Tag as System.Windows.Input.ICommand)?.Execute(null);
         }
     }
 }

@@ -47,6 +47,7 @@ namespace DBSync.Models
         IDao sourceDao;//原数据访问
         IDao targetDao;//目标数据访问
         private bool mIsRun;
+        private bool mIsError;
         private string mMessage;
         private string mProgressInfo;
         private double mProgress;
@@ -69,7 +70,7 @@ namespace DBSync.Models
         private static readonly System.Threading.SemaphoreSlim InitLock = new System.Threading.SemaphoreSlim(1, 1);
         private Prism.Commands.DelegateCommand mCheckColumnCommand;
         private Prism.Commands.DelegateCommand mAutoMapCommand;
-        ILanguage lang => Language.LanguageUtil.Language;
+        ILanguage lang => LanguageService.Instance.lang;
 
         [FreeSql.DataAnnotations.Column(IsIgnore = true)]
         public bool IsRun
@@ -101,12 +102,34 @@ namespace DBSync.Models
             get { return mPeriodMsg; }
             set { mPeriodMsg = value; RaisePropertyChanged(); }
         }
+        [FreeSql.DataAnnotations.Column(IsIgnore = true)]
+        public bool IsError
+        {
+            get { return mIsError; }
+            set { mIsError = value; RaisePropertyChanged(); }
+        }
+        /// <summary>
+        /// 任务状态：success 运行中，offline 未运行，error 运行出错
+        /// </summary>
+        [FreeSql.DataAnnotations.Column(IsIgnore = true)]
+        public string StatusColor => !IsRun ? "offline" : IsError ? "error" : "success";
+        /// <summary>
+        /// 任务是否启用（"true"/"false"）
+        /// </summary>
+        [FreeSql.DataAnnotations.Column(IsIgnore = true)]
+        public string Enabled { get; set; } = "true";
+        /// <summary>
+        /// 任务操作记录
+        /// </summary>
+        [FreeSql.DataAnnotations.Column(IsIgnore = true)]
+        public System.Collections.ObjectModel.ObservableCollection<Entitys.SyncJobFactoryLogEntity> SyncJobFactoryLogs { get; } = new System.Collections.ObjectModel.ObservableCollection<Entitys.SyncJobFactoryLogEntity>();
+        [FreeSql.DataAnnotations.Column(IsIgnore = true)]
         public SignalViewModel SignalVM
         {
             get { return mSignalVM; }
             set { mSignalVM = value; RaisePropertyChanged(); }
         }
-        NLog.Logger log => NLog.LogManager.GetLogger("*");
+        NLog.Logger log => NLog.LogManager.GetLogger(TaskName ?? "*");
 
         public SyncJob()
         {
@@ -124,7 +147,7 @@ namespace DBSync.Models
                 )
             {
                 string regEx = @"(?<=(belongs to table ))\b(?!(table|one)\b)\w+\b";
-                var col = FieldMapList?.FirstOrDefault(x => x.TargetField.ToUpper() == "ID")?.TargetField;
+                var col = FieldMapList?.FirstOrDefault(x => x.TargetField.Name.ToUpper() == "ID")?.TargetField.Name;
                 if (string.IsNullOrEmpty(col)) return;
                 var m = Regex.Match(ErrorMessage, regEx);
                 if (!m.Success) return;
@@ -149,7 +172,7 @@ namespace DBSync.Models
             if (!string.IsNullOrEmpty(message) && Regex.IsMatch(message, regEx))
             {
                 DataTable sourceQuery = (DataTable)await sourceDao.ExecuteDataTableAsync($"SELECT * FROM {SourceTable} where {sourceWheresql}");
-                var errCols = FieldMapList?.Where(p => message.Contains(p.TargetField))
+                var errCols = FieldMapList?.Where(p => message.Contains(p.TargetField.Name))
                                     .ToList();
                 if (errCols is null || errCols.Count <= 0)
                     return true;
@@ -160,8 +183,8 @@ namespace DBSync.Models
                     var conditions = new List<string>();
                     foreach (var col in errCols)
                     {
-                        conditions.Add($"{col.TargetField}=@u{parms.Count}");
-                        parms.Add($"u{parms.Count}", dr[col.SourceField]);
+                        conditions.Add($"{col.TargetField.Name}=@u{parms.Count}");
+                        parms.Add($"u{parms.Count}", dr[col.SourceColumn]);
                     }
                     if (!deleted.Add(string.Join("|", parms.Values))) continue;
                     string targetWheresql = string.Join(" and ", conditions);
@@ -193,7 +216,7 @@ namespace DBSync.Models
             if (!string.IsNullOrEmpty(message) && Regex.IsMatch(message, regEx))
             {
                 DataTable sourceQuery = (DataTable)sourceDao.ExecuteDataTable($"SELECT * FROM {SourceTable} where {sourceWheresql}");
-                var errCols = FieldMapList?.Where(p => message.Contains(p.TargetField))
+                var errCols = FieldMapList?.Where(p => message.Contains(p.TargetField.Name))
                                     .ToList();
                 if (errCols is null || errCols.Count <= 0)
                     return true;
@@ -204,8 +227,8 @@ namespace DBSync.Models
                     var conditions = new List<string>();
                     foreach (var col in errCols)
                     {
-                        conditions.Add($"{col.TargetField}=@u{parms.Count}");
-                        parms.Add($"u{parms.Count}", dr[col.SourceField]);
+                        conditions.Add($"{col.TargetField.Name}=@u{parms.Count}");
+                        parms.Add($"u{parms.Count}", dr[col.SourceColumn]);
                     }
                     if (!deleted.Add(string.Join("|", parms.Values))) continue;
                     string targetWheresql = string.Join(" and ", conditions);
@@ -255,8 +278,8 @@ namespace DBSync.Models
                     var parms = new Dictionary<string, object>();
                     foreach (var item in FieldMapList)
                     {
-                        parms.Add($"v{dic2.Count}", dr[item.SourceField]);
-                        dic2.Add($"[{item.TargetField}]", $"@v{dic2.Count}");
+                        parms.Add($"v{dic2.Count}", dr[item.SourceColumn]);
+                        dic2.Add($"[{item.TargetField.Name}]", $"@v{dic2.Count}");
                     }
                     var uri = $"INSERT INTO {TargetTable} ( {string.Join(",", dic2.Keys)} ) VALUES ( {string.Join(",", dic2.Values)} ) ";
                     log.Info($"正在执行:{uri}");
@@ -274,7 +297,7 @@ namespace DBSync.Models
         async Task DeelInsertUpdate(DataTable NeedInsertOrUpdate)
         {
             List<string> IgnoreCols = new List<string>() { "ID" };
-            List<FieldMap> TargetPrimaryKey = FieldMapList.Where(x => IgnoreCols.Contains(x.TargetField.ToUpper())).ToList();
+            List<FieldMap> TargetPrimaryKey = FieldMapList.Where(x => IgnoreCols.Contains(x.TargetField.Name.ToUpper())).ToList();
             if (TargetPrimaryKey.Count < 1)
             {
                 log.Warn($"{TargetTable}没有ID字段映射");
@@ -295,8 +318,8 @@ namespace DBSync.Models
                     var ErrorMessage = ex.Message + ex.InnerException?.Message;
                     foreach (var dr in batch)
                     {
-                        if (!long.TryParse(Convert.ToString(dr[TargetPrimaryKey.FirstOrDefault().SourceField]), out long id)) continue;
-                        string sourceWheresql = $"{TargetPrimaryKey.FirstOrDefault().SourceField}={id}";
+                        if (!long.TryParse(Convert.ToString(dr[TargetPrimaryKey.FirstOrDefault().SourceColumn]), out long id)) continue;
+                        string sourceWheresql = $"{TargetPrimaryKey.FirstOrDefault().SourceColumn}={id}";
                         if (await DeelUnique(ErrorMessage, sourceWheresql)) continue;
                         DeelUniqueTran(ErrorMessage, sourceWheresql);
                     }
@@ -312,7 +335,7 @@ namespace DBSync.Models
         void OneBatchDelete(IEnumerable<DataRow> DataRowList, bool IsTargetExistAssistTable)
         {
             List<string> IgnoreCols = new List<string>() { "ID" };
-            List<FieldMap> TargetPrimaryKey = FieldMapList.Where(x => IgnoreCols.Contains(x.TargetField.ToUpper())).ToList();
+            List<FieldMap> TargetPrimaryKey = FieldMapList.Where(x => IgnoreCols.Contains(x.TargetField.Name.ToUpper())).ToList();
             if (TargetPrimaryKey.Count < 1)
             {
                 return;
@@ -320,13 +343,13 @@ namespace DBSync.Models
             var parms = new Dictionary<string, object>();
             foreach (var row in DataRowList)
             {
-                parms.Add($"id{parms.Count}", row[TargetPrimaryKey.FirstOrDefault().SourceField]);
+                parms.Add($"id{parms.Count}", row[TargetPrimaryKey.FirstOrDefault().SourceColumn]);
             }
             if (parms.Count < 1)
             {
                 return;
             }
-            var sql = $"DELETE FROM {TargetTable} WHERE {TargetPrimaryKey.FirstOrDefault().TargetField} in ({string.Join(",", parms.Keys.Select(k => "@" + k))})";
+            var sql = $"DELETE FROM {TargetTable} WHERE {TargetPrimaryKey.FirstOrDefault().TargetField.Name} in ({string.Join(",", parms.Keys.Select(k => "@" + k))})";
             if (IsTargetExistAssistTable)
             {
                 sql += " and IsNull(IsDelete,0)<>1";
@@ -352,8 +375,8 @@ namespace DBSync.Models
                 var parms = new Dictionary<string, object>();
                 foreach (var item in FieldMapList)
                 {
-                    parms.Add($"v{dic2.Count}", dr[item.SourceField]);
-                    dic2.Add($"[{item.TargetField}]", $"@v{dic2.Count}");
+                    parms.Add($"v{dic2.Count}", dr[item.SourceColumn]);
+                    dic2.Add($"[{item.TargetField.Name}]", $"@v{dic2.Count}");
                 }
                 var sql = $"INSERT INTO {TargetTable} ( {string.Join(",", dic2.Keys)} ) VALUES ( {string.Join(",", dic2.Values)} ) ";
                 TargetFS.Ado.ExecuteNonQuery(sql, parms);
@@ -375,11 +398,11 @@ namespace DBSync.Models
             var sourceNotExist = $"没有源数据";
             var targetNotExist = $"没有目标数据";
             var sourceNotExistColumns = from a in FieldMapList
-                                        where !sourceColumns.Any(Item => Item == a.SourceField)
-                                        select a.SourceField;
+                                        where !sourceColumns.Any(Item => Item == a.SourceColumn)
+                                        select a.SourceColumn;
             var targetNotExistColumns = from a in FieldMapList
-                                        where !targetColumns.Any(Item => Item == a.TargetField)
-                                        select a.TargetField;
+                                        where !targetColumns.Any(Item => Item == a.TargetField.Name)
+                                        select a.TargetField.Name;
 
             var IsSame = true;
             //目标缺少字段  
@@ -402,10 +425,10 @@ namespace DBSync.Models
             foreach (var item in FieldMapList)
             {
                 //缺少该字段的不再比较
-                if (!sourceColumnList.Any(m => m.Name == item.SourceField) || !targetColumnList.Any(m => m.Name == item.TargetField))
+                if (!sourceColumnList.Any(m => m.Name == item.SourceColumn) || !targetColumnList.Any(m => m.Name == item.TargetField.Name))
                     continue;
-                var sourceDbcol = sourceColumnList.FirstOrDefault(m => m.Name == item.SourceField);
-                var mysqlDbcol = targetColumnList.FirstOrDefault(m => m.Name == item.TargetField);
+                var sourceDbcol = sourceColumnList.FirstOrDefault(m => m.Name == item.SourceColumn);
+                var mysqlDbcol = targetColumnList.FirstOrDefault(m => m.Name == item.TargetField.Name);
                 if ((!sourceDbcol.IsNullable && mysqlDbcol.IsNullable) || sourceDbcol.CsType != mysqlDbcol.CsType || sourceDbcol.MaxLength != mysqlDbcol.MaxLength)
                 {
                     item.IsColumnCorrect = "禁用";
@@ -462,11 +485,13 @@ namespace DBSync.Models
                 }
                 Progress = 100;
                 PeriodMsg = $"{DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")}:{alltotalcount}行数据";
+                IsError = false;
             }
             catch (Exception ex)
             {
                 log.Error(ex, jobname);
                 Message = ex.Message;
+                IsError = true;
             }
             finally
             {
@@ -510,6 +535,10 @@ namespace DBSync.Models
                 }
                 L1 = new List<string>();
                 L2 = new List<string>();
+                SourceFS = DBPool.GetDB(SourceDBType, SourceIP, SourcePort, SourceDB, SourceUserName, SourcePassword);
+                TargetFS = DBPool.GetDB(TargetDBType, TargetIP, TargetPort, TargetDB, TargetUserName, TargetPassword);
+                sourceDao = new SqlserverDao(SourceFS);
+                targetDao = new SqlserverDao(TargetFS);
             }
             catch (Exception e)
             {
@@ -573,7 +602,7 @@ namespace DBSync.Models
             {
                 return new DelegateCommand(() =>
                 {
-                    LogViewModel mView = new LogViewModel();
+                    LogViewModel mView = new LogViewModel(TaskName);
                     LogView w = new LogView();
                     w.DataContext = mView;
                     w.Show();
@@ -596,13 +625,14 @@ namespace DBSync.Models
 
             }
         }
-        public DelegateCommand CheckColumnCommand { get => mCheckColumnCommand = mCheckColumnCommand ?? new DelegateCommand(async () => mCheckColumn = await CheckColumns()); }
+        public DelegateCommand CheckColumnCommand { get => mCheckColumnCommand = mCheckColumnCommand ?? new DelegateCommand(async () => { InitDB(); CheckColumn = await CheckColumns(); }); }
         public DelegateCommand AutoMapCommand
         {
             get => mAutoMapCommand = mAutoMapCommand ?? new DelegateCommand(async () =>
             {
                 try
                 {
+                    InitDB();
                     await Task.Run(() =>
                     {
                         var sourceColumnList = SourceFS.DbFirst.GetTableByName(SourceTable)?.Columns ?? new List<DbColumnInfo>();
@@ -610,7 +640,7 @@ namespace DBSync.Models
                         FieldMapList = (from s in sourceColumnList
                                         let t = targetColumnList.FirstOrDefault(c => string.Equals(c.Name, s.Name, StringComparison.OrdinalIgnoreCase))
                                         where t != null
-                                        select new FieldMap { SourceField = s.Name, TargetField = t.Name }).ToList();
+                                        select new FieldMap { SourceColumn = s.Name, TargetField = new Field { Name = t.Name } }).ToList();
                     });
                     FieldMapConfig = Newtonsoft.Json.JsonConvert.SerializeObject(FieldMapList, Newtonsoft.Json.Formatting.None);
                     log.Info($"{TaskName}自动映射{FieldMapList.Count}个字段");

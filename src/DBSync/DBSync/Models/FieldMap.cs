@@ -24,5 +24,25 @@ namespace DBSync.Models
             get { return mTargetField; }
             set { SetProperty(ref mTargetField, value); }
         }
+
+        /// <summary>
+        /// 源字段是否唯一索引列
+        /// </summary>
+        public bool SourceIsUnique { get; set; }
+
+        /// <summary>
+        /// 目标字段是否唯一索引列
+        /// </summary>
+        public bool TargetIsUnique { get; set; }
+
+        /// <summary>
+        /// 唯一键所在端：1 源端，2 目标端
+        /// </summary>
+        public int Key { get; set; }
+
+        /// <summary>
+        /// 字段检测结果（启用/禁用）
+        /// </summary>
+        public string IsColumnCorrect { get; set; }
     }
 }

@@ -1,4 +1,3 @@
-using DBSync.Utils;
 using Prism.Mvvm;
 
 namespace DBSync.Models

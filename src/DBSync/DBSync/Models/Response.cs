@@ -10,5 +10,10 @@ namespace DBSync.Models
         public bool IsSuccess { get; set; }
 
         public string Message { get; set; }
+
+        public static Response SuccessResult()
+        {
+            return new Response { IsSuccess = true };
+        }
     }
 }

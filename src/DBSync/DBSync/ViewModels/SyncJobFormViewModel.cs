@@ -1,9 +1,5 @@
-using DBSync.ConnectionStringFactory;
-using DBSync.Converter;
 using DBSync.Language;
-using DBSync.MsgControl;
 using DBSync.Models;
-using DBSync.Sync;
 using FreeSql;
 using FreeSql.DatabaseModel;
 using HandyControl.Controls;
@@ -11,7 +7,6 @@ using Newtonsoft.Json;
 using Prism.Commands;
 using Prism.Ioc;
 using Prism.Mvvm;
-using Prism.Regions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -27,7 +22,7 @@ namespace DBSync.ViewModels
     public class SyncJobFormViewModel : Prism.Mvvm.BindableBase
 
     {
-        ILanguage lang { get { return ContainerLocator.Container.Resolve<ILanguage>(); } }
+        ILanguage lang { get { return LanguageService.Instance.lang; } }
 
         public IFreeSql SourceDB;
         public IFreeSql TargetDB;

@@ -1,5 +1,20 @@
+using Prism.Mvvm;
+
 namespace DBSync.ViewModels.Components
 {
+    /// <summary>
+    /// 状态灯
+    /// </summary>
+    public class SignalViewModel : BindableBase
+    {
+        private SignalStateEnum mState;
+        public SignalStateEnum State
+        {
+            get => mState;
+            set => SetProperty(ref mState, value);
+        }
+    }
+
     /// <summary>
     /// 状态枚举
     /// </summary>
