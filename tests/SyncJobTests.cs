@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Threading;
+using DBSync.Models;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace DBSync.Tests
+{
+    /// <summary>
+    /// A job from a PostgreSQL table to a MariaDB table, run through SyncJob's own commands.
+    /// </summary>
+    public class SyncJobTests
+    {
+        static SyncJob NewJob(string source, string target, string targetDb, int period = 1) => new SyncJob
+        {
+            TaskName = "job_" + source,
+            SourceDBType = "PostgreSQL", SourceIP = TestDb.PgHost, SourcePort = TestDb.PgPort, SourceDB = TestDb.PgDatabase,
+            SourceUserName = TestDb.PgUser, SourcePassword = TestDb.PgPassword, SourceTable = source,
+            TargetDBType = "MySql", TargetIP = TestDb.MySqlHost, TargetPort = TestDb.MySqlPort, TargetDB = targetDb,
+            TargetUserName = TestDb.MySqlUser, TargetPassword = TestDb.MySqlPassword, TargetTable = target,
+            Period = period,
+            FieldMapConfig = JsonConvert.SerializeObject(new List<FieldMap>
+            {
+                new FieldMap { SourceColumn = "id", TargetField = new Field { Name = "ID" } },
+                new FieldMap { SourceColumn = "name", TargetField = new Field { Name = "Name" } },
+            }),
+        };
+
+        static void Until(Func<bool> done, int seconds = 30)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end) Thread.Sleep(200);
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void StartCopiesEveryRowAndNextPeriodBringsChanges_StopEndsTheLoop()
+        {
+            var pg = TestDb.Pg();
+            pg.Ado.ExecuteNonQuery("DROP TABLE IF EXISTS sync_src; CREATE TABLE sync_src(id int primary key, name varchar(50))");
+            pg.Ado.ExecuteNonQuery("INSERT INTO sync_src VALUES (1,'a'),(2,'b'),(3,'c')");
+            TestDb.CreateMySqlDatabase("dbsync_sync");
+            var my = TestDb.MySql("dbsync_sync");
+            my.Ado.ExecuteNonQuery("CREATE TABLE sync_dst(ID int primary key, Name varchar(50))");
+            my.Ado.ExecuteNonQuery("INSERT INTO sync_dst VALUES (3,'old')");
+
+            var job = NewJob("sync_src", "sync_dst", "dbsync_sync");
+            job.StartCommand.Execute();
+            Until(() => my.Ado.QuerySingle<int>("SELECT count(*) FROM sync_dst") == 3 && my.Ado.QuerySingle<string>("SELECT Name FROM sync_dst WHERE ID=3") == "c");
+            Assert.True(job.IsRun);
+
+            pg.Ado.ExecuteNonQuery("UPDATE sync_src SET name='changed' WHERE id=2");
+            Until(() => my.Ado.QuerySingle<string>("SELECT Name FROM sync_dst WHERE ID=2") == "changed");
+
+            job.StopCommand.Execute();
+            Assert.False(job.IsRun);
+            Thread.Sleep(500);
+            pg.Ado.ExecuteNonQuery("UPDATE sync_src SET name='after stop' WHERE id=1");
+            Thread.Sleep(2500);
+            Assert.Equal("a", my.Ado.QuerySingle<string>("SELECT Name FROM sync_dst WHERE ID=1"));
+            Assert.False(job.IsError);
+        }
+    }
+}
