@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading;
 using DBSync.Models;
+using DBSync.ViewModels;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -61,6 +62,38 @@ namespace DBSync.Tests
             Thread.Sleep(2500);
             Assert.Equal("a", my.Ado.QuerySingle<string>("SELECT Name FROM sync_dst WHERE ID=1"));
             Assert.False(job.IsError);
+
+            // its log (OpenLogCommand's view model) holds today's lines of this job only
+            Assert.Contains("sync_dst", new LogViewModel(job.TaskName).Content);
+            Assert.Equal(Language.LanguageService.Instance.lang.The_task_has_not_generated_any_logs_today, new LogViewModel("job_never_run").Content);
+        }
+
+        [Fact]
+        public void CheckColumnNamesTheMissingTargetColumn_AutoMapMapsSameNamesWhateverTheCase()
+        {
+            var pg = TestDb.Pg();
+            pg.Ado.ExecuteNonQuery("DROP TABLE IF EXISTS map_src; CREATE TABLE map_src(id int primary key, name varchar(50), only_source int)");
+            TestDb.CreateMySqlDatabase("dbsync_map");
+            var my = TestDb.MySql("dbsync_map");
+            my.Ado.ExecuteNonQuery("CREATE TABLE map_dst(ID int primary key, NAME varchar(50), only_target int)");
+
+            // a job that was never started: its field map comes from FieldMapConfig
+            var job = NewJob("map_src", "map_dst", "dbsync_map");
+            job.FieldMapConfig = JsonConvert.SerializeObject(new List<FieldMap>
+            {
+                new FieldMap { SourceColumn = "id", TargetField = new Field { Name = "ID" } },
+                new FieldMap { SourceColumn = "name", TargetField = new Field { Name = "Missing" } },
+            });
+            job.CheckColumn = true;
+            job.CheckColumnCommand.Execute();
+            Until(() => job.Message != null);
+            Assert.Contains("Missing", job.Message);
+            Until(() => !job.CheckColumn);
+
+            job.AutoMapCommand.Execute();
+            Until(() => job.FieldMapConfig.Contains("NAME"));
+            var map = JsonConvert.DeserializeObject<List<FieldMap>>(job.FieldMapConfig);
+            Assert.Equal(new[] { "id->ID", "name->NAME" }, map.ConvertAll(m => m.SourceColumn + "->" + m.TargetField.Name));
         }
     }
 }

@@ -310,7 +310,10 @@ namespace DBSync.Models
                 var batch = rows.Skip(start).Take(batchSize).ToList();
                 try
                 {
-                    TwoBatchDelete(batch, IsTargetExistDeleteTo);
+                    if (Config.EnableTran)
+                        targetDao.Tran(() => TwoBatchDelete(batch, IsTargetExistDeleteTo));
+                    else
+                        TwoBatchDelete(batch, IsTargetExistDeleteTo);
                 }
                 catch (Exception ex)
                 {
