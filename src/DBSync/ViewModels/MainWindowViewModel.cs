@@ -139,6 +139,9 @@ namespace DBSync.ViewModels
             }
             LanguageList = new ObservableCollection<string> { nameof(Chinese), nameof(English) };
             mSelLanguage = ConfigHelper.GetLanguageFromConfig();
+            SuccessSignalVM = new SignalViewModel { State = SignalStateEnum.Success };
+            OfflineSignalVM = new SignalViewModel { State = SignalStateEnum.Offline };
+            ErrorSignalVM = new SignalViewModel { State = SignalStateEnum.Error };
             SyncJobList = new ObservableCollection<SyncJob>();
             // 查询数据
             var companies = DatabaseHelper.GetSyncJobList();
