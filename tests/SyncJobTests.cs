@@ -95,5 +95,31 @@ namespace DBSync.Tests
             var map = JsonConvert.DeserializeObject<List<FieldMap>>(job.FieldMapConfig);
             Assert.Equal(new[] { "id->ID", "name->NAME" }, map.ConvertAll(m => m.SourceColumn + "->" + m.TargetField.Name));
         }
+    
+        [Fact]
+        public void WithTheTransactionSwitchOnAFailingBatchLeavesTheTargetAsItWas()
+        {
+            var pg = TestDb.Pg();
+            pg.Ado.ExecuteNonQuery("DROP TABLE IF EXISTS tran_src; CREATE TABLE tran_src(id int primary key, name varchar(50))");
+            pg.Ado.ExecuteNonQuery("INSERT INTO tran_src VALUES (1,'new'),(2,null)");
+            TestDb.CreateMySqlDatabase("dbsync_tran");
+            var my = TestDb.MySql("dbsync_tran");
+            my.Ado.ExecuteNonQuery("CREATE TABLE tran_dst(ID int primary key, Name varchar(50) not null)");
+            my.Ado.ExecuteNonQuery("INSERT INTO tran_dst VALUES (1,'old')");
+
+            Common.Config.EnableTran = true;
+            var job = NewJob("tran_src", "tran_dst", "dbsync_tran", 60);
+            try
+            {
+                job.StartCommand.Execute();
+                Until(() => job.PeriodMsg != null);
+            }
+            finally
+            {
+                job.StopCommand.Execute();
+                Common.Config.EnableTran = false;
+            }
+            Assert.Equal("old", my.Ado.QuerySingle<string>("SELECT Name FROM tran_dst WHERE ID=1"));
+        }
     }
 }
