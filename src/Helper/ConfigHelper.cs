@@ -15,14 +15,13 @@ namespace DBSync.Helper
         private static string FileName => Config.BaseDir + Config.GlobalParameters_FileName;
 
         /// <summary>
-        /// 读文件到 model 和 Config；没有文件时 model 取 Config 的当前值
+        /// 读文件到 model 和 Config；没有文件（或文件缺某项）时取 Config 的当前值
         /// </summary>
         public static void ReadGlobalSetting(ConfigModel model)
         {
+            JsonConvert.PopulateObject(JsonConvert.SerializeObject(GetConfigModel()), model);
             if (File.Exists(FileName))
                 JsonConvert.PopulateObject(File.ReadAllText(FileName), model);
-            else
-                model = GetConfigModel();
             Config.PageSize = model.PageSize;
             Config.SleepTime = model.SleepTime;
             Config.ColumnCheckSteps = model.ColumnCheckSteps;

@@ -1,3 +1,5 @@
+using DBSync.Common;
+using DBSync.Licensing;
 using HandyControl.Controls;
 using Prism.Commands;
 using Prism.Ioc;
@@ -91,10 +93,33 @@ namespace DBSync.ViewModels
         public EntitlementViewModel()
         {
             mRegisterCommand = new DelegateCommand(Register);
+            ShowLicense();
         }
 
+        /// <summary>
+        /// 显示本机硬件ID、授权的硬件ID与级别；代码中没有试用期限，剩余时间为无限制
+        /// </summary>
+        private void ShowLicense()
+        {
+            HardwareID = AuthHelper.HardwareID;
+            License_HardwareID = AuthHelper.LicenseHardwareID;
+            LicenseValidator.CheckTrial(out string message);
+            Evaluation_Lock_EnabledInfo = message;
+            RemainingMinutes = lang.Limitless;
+        }
+
+        /// <summary>
+        /// 注册授权码：签名与本机硬件ID校验通过才保存并生效，否则提示失败
+        /// </summary>
         private void Register()
         {
+            if (!LicenseValidator.Register(RegisterCode))
+            {
+                Growl.Error(lang.Save_Failed);
+                return;
+            }
+            ShowLicense();
+            Growl.Info(lang.Saved_successfully);
         }
     }
 }

@@ -126,6 +126,7 @@ namespace DBSync.ViewModels
             // 检测产品授权
             TrialTime = "";
             string outmess;
+            Licensing.LicenseValidator.LoadLicense();
             var valid= Licensing.LicenseValidator.CheckTrial(out outmess);
             if (!valid)
             {
@@ -271,6 +272,8 @@ namespace DBSync.ViewModels
         private Prism.Commands.DelegateCommand mLanguageChangedCommand;
         public Prism.Commands.DelegateCommand LanguageChangedCommand => mLanguageChangedCommand ?? (mLanguageChangedCommand = new Prism.Commands.DelegateCommand(() =>
         {
+            if (SelLanguage == Common.Config.Language.ToString())
+                return;
             Task.Factory.StartNew(() =>
             {
                 Thread.Sleep(500);
@@ -341,7 +344,7 @@ namespace DBSync.ViewModels
         public bool EnableTran
         {
             get { return Common.Config.EnableTran; }
-            set { Common.Config.EnableTran = value; }
+            set { Common.Config.EnableTran = value; ConfigHelper.WriteGlobalSetting(); }
         }
         private Prism.Commands.DelegateCommand mEnableTranCommand;
         public Prism.Commands.DelegateCommand EnableTranCommand => mEnableTranCommand ?? (mEnableTranCommand = new Prism.Commands.DelegateCommand(EnableTran_Check));

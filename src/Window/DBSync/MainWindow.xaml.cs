@@ -53,12 +53,13 @@ namespace DBSync.Views
             this.notifyIcon.Text = "DBSync";
             this.notifyIcon.Icon = new System.Drawing.Icon(@".\wpfapp1.ico");//程序图标，我放在debug目录下的  
             this.notifyIcon.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.NotifyIcon_MouseDoubleClick);
+            this.notifyIcon.MouseClick += new System.Windows.Forms.MouseEventHandler(this.NotifyIcon_MouseClick);
             System.Windows.Forms.ContextMenu contextMenu1 = new System.Windows.Forms.ContextMenu();
             System.Windows.Forms.MenuItem showMessageWindow = new System.Windows.Forms.MenuItem("Settings", new EventHandler(Show));//打开面板  
             System.Windows.Forms.MenuItem CloseMessageWindow = new System.Windows.Forms.MenuItem("Exit", new EventHandler(Close));//关闭面板  
             contextMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { showMessageWindow, CloseMessageWindow });//设置右键菜单内容  
             this.notifyIcon.ContextMenu = contextMenu1;//设置托盘具有上下文菜单  
-            this.notifyIcon.Visible = false; //设置托盘有效性
+            this.notifyIcon.Visible = true; //设置托盘有效性
         }
 
         /// <summary>
@@ -80,6 +81,7 @@ namespace DBSync.Views
         /// <param name="e"></param>
         private void Close(object sender, EventArgs e)
         {
+            Universal.allowClose = true;
             this.Close();
         }
 
@@ -222,6 +224,19 @@ namespace DBSync.Views
         private void NotifyIcon_MouseDoubleClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             this.Show(sender, e);
+        }
+
+        /// <summary>
+        /// 左键单击系统托盘图标时显示界面
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void NotifyIcon_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                new ShowWindowCommand().Execute(null);
+            }
         }
 
         /// <summary>
