@@ -1,4 +1,5 @@
 using DBSync.Models;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 namespace DBSync.Helper
@@ -8,9 +9,9 @@ namespace DBSync.Helper
     /// </summary>
     public static class SyncJobManager
     {
-        private static readonly Dictionary<string, SyncJob> mJobs = new Dictionary<string, SyncJob>();
+        private static readonly IDictionary<string, SyncJob> mJobs = new ConcurrentDictionary<string, SyncJob>();
 
-        public static Dictionary<string, SyncJob> Instance()
+        public static IDictionary<string, SyncJob> Instance()
         {
             return mJobs;
         }

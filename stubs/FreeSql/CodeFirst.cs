@@ -140,8 +140,6 @@ namespace FreeSql
 
         public int ExecuteAffrows()
         {
-            if (mode == 'I')
-                return ado.Run("", null, c => { c.CommandText = InsertSql(c); return c.ExecuteNonQuery(); });
             if (mode == 'U')
             {
                 if (Source == null) return 0;
@@ -157,10 +155,9 @@ namespace FreeSql
                     return c.ExecuteNonQuery();
                 });
             }
-            if (mode != 'D') throw new InvalidOperationException("ExecuteAffrows belongs to Insert, Update and Delete.");
-            // Delete: Key is the primary key value (or an entity, whose key is taken)
+            // Delete: Key is the primary key value
             PropertyInfo pk = map.RequireKey();
-            object value = Key is T ? pk.GetValue(Key, null) : Key;
+            object value = Key;
             return ado.Run("delete from " + Q(map.Table) + " where " + Q(pk.Name) + " = @pk", null,
                 c => { AdoImpl.AddParameter(c, "pk", value); return c.ExecuteNonQuery(); });
         }

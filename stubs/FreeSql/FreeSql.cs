@@ -47,7 +47,7 @@ namespace FreeSql
     }
 
     public interface ISelect<T> where T : class { List<T> ToList(); }
-    public interface IInsert<T> where T : class { long ExecuteIdentity(); int ExecuteAffrows(); }
+    public interface IInsert<T> where T : class { long ExecuteIdentity(); }
     public interface IUpdate<T> where T : class { IUpdate<T> SetSource(T source); int ExecuteAffrows(); }
     public interface IDelete<T> where T : class { int ExecuteAffrows(); }
 

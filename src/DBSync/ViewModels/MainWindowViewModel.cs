@@ -344,7 +344,7 @@ namespace DBSync.ViewModels
         public bool EnableTran
         {
             get { return Common.Config.EnableTran; }
-            set { Common.Config.EnableTran = value; ConfigHelper.WriteGlobalSetting(); }
+            set { Common.Config.EnableTran = value; }
         }
         private Prism.Commands.DelegateCommand mEnableTranCommand;
         public Prism.Commands.DelegateCommand EnableTranCommand => mEnableTranCommand ?? (mEnableTranCommand = new Prism.Commands.DelegateCommand(EnableTran_Check));
@@ -583,7 +583,7 @@ namespace DBSync.ViewModels
         /// 企业授权检测
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void CheckEnterpriseLicense()
+        bool CheckEnterpriseLicense()
         {
             string cn;
             var b = Licensing.LicenseValidator.CheckEnterprise(out cn);
@@ -594,6 +594,7 @@ namespace DBSync.ViewModels
                     Growl.Error(cn, "globalSettingParentHandle");
                 });
             }
+            return b;
         }
 
         /// <summary>
@@ -601,7 +602,7 @@ namespace DBSync.ViewModels
         /// </summary>
         private void OpenGlobalParamWin()
         {
-            CheckEnterpriseLicense();
+            if (!CheckEnterpriseLicense()) return;
             var keyValuePairs = new DialogParameters();
             UnityHelper.ContainerInstance.Resolve<IDialogService>().ShowDialog(
                nameof(GlobalParam),
@@ -630,7 +631,13 @@ namespace DBSync.ViewModels
         /// </summary>
         private void EnableTran_Check()
         {
-            CheckEnterpriseLicense();
+            if (!CheckEnterpriseLicense())
+            {
+                EnableTran = false;
+                RaisePropertyChanged(nameof(EnableTran));
+                return;
+            }
+            ConfigHelper.WriteGlobalSetting();
             if (SyncJobList.Count(p => p.IsRun == true) > 0)
             {
                 SyncJobList.Where(p => p.IsRun == true).ToList().ForEach(p =>
@@ -662,7 +669,7 @@ namespace DBSync.ViewModels
         /// </summary>
         private void SetBatchPeriod()
         {
-            CheckEnterpriseLicense();
+            if (!CheckEnterpriseLicense()) return;
             PopWindowHelper.OpenNotifyPopWindow(
                 new PopWindowEntity(btnName: lang.ConfirmText,
                                     popTitle: lang.TipCaption,
@@ -676,6 +683,7 @@ namespace DBSync.ViewModels
                             job.Period = BatchPeriod;
                             DatabaseHelper.SaveSyncJob(job);
                         }
+                        FilterData.Refresh();
                     }
                 });
         }
