@@ -139,7 +139,7 @@ namespace DBSync.ViewModels
                 Title += valid ? $"（{lang.CurrentTrialText}：" + outmess + "）" : " （" + outmess + "）";
             }
             LanguageList = new ObservableCollection<string> { nameof(Chinese), nameof(English) };
-            mSelLanguage = ConfigHelper.GetLanguageFromConfig();
+            mSelLanguage = Common.Config.Language.ToString();
             SuccessSignalVM = new SignalViewModel { State = SignalStateEnum.Success };
             OfflineSignalVM = new SignalViewModel { State = SignalStateEnum.Offline };
             ErrorSignalVM = new SignalViewModel { State = SignalStateEnum.Error };
