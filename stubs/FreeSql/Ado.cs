@@ -24,23 +24,19 @@ namespace FreeSql
         T QuerySingle<T>(string cmdText, object parms = null);
     }
 
-    internal class AdoImpl : IAdo, IDisposable
+    internal class AdoImpl : IAdo
     {
         internal readonly DataType Type;
         readonly string connectionString;
-        readonly Type connectionType;
         readonly ThreadLocal<DbTransaction> current = new ThreadLocal<DbTransaction>();
         static readonly object sqliteInitLock = new object();
         static bool sqliteReady;
 
-        internal AdoImpl(DataType type, string connectionString, Type connectionType)
+        internal AdoImpl(DataType type, string connectionString)
         {
             Type = type;
             this.connectionString = connectionString;
-            this.connectionType = connectionType;
         }
-
-        public void Dispose() { current.Dispose(); }
 
         internal static NotSupportedException OracleUnsupported()
         {
@@ -48,31 +44,23 @@ namespace FreeSql
                 + "(the FreeSql replacement covers MySql, PostgreSQL, SqlServer and Sqlite).");
         }
 
-        // A new open connection; database (PostgreSQL only) opens another database of the same server.
-        internal DbConnection Open(string database = null)
+        // A new open connection.
+        internal DbConnection Open()
         {
-            DbConnection c = Create(database);
+            DbConnection c = Create();
             try { c.Open(); }
             catch { c.Dispose(); throw; }
             return c;
         }
 
-        DbConnection Create(string database)
+        DbConnection Create()
         {
-            if (connectionType != null)
-            {
-                var c = (DbConnection)Activator.CreateInstance(connectionType);
-                c.ConnectionString = connectionString;
-                return c;
-            }
             switch (Type)
             {
                 case DataType.MySql:
                     return new MySqlConnector.MySqlConnection(connectionString);
                 case DataType.PostgreSQL:
-                    var pb = new Npgsql.NpgsqlConnectionStringBuilder(connectionString);
-                    if (!string.IsNullOrEmpty(database)) pb.Database = database;
-                    return new Npgsql.NpgsqlConnection(pb.ConnectionString);
+                    return new Npgsql.NpgsqlConnection(connectionString);
                 case DataType.SqlServer:
                     return new System.Data.SqlClient.SqlConnection(connectionString);
                 case DataType.Sqlite:
@@ -91,7 +79,6 @@ namespace FreeSql
 
         internal void Tran(Action act)
         {
-            if (current.Value != null) { act(); return; } // already inside Tran on this thread: join it
             using (DbConnection conn = Open())
             using (DbTransaction tr = conn.BeginTransaction())
             {
@@ -112,10 +99,10 @@ namespace FreeSql
 
         // Runs work on a command: on the thread's transaction if there is one, else on a new connection.
         internal T Run<T>(string sql, object parms, Func<DbCommand, T> work,
-            CommandType cmdType = CommandType.Text, DbParameter[] cmdParms = null, DbTransaction tr = null, string database = null)
+            CommandType cmdType = CommandType.Text, DbParameter[] cmdParms = null)
         {
-            if (tr == null && database == null) tr = current.Value;
-            DbConnection conn = tr != null ? tr.Connection : Open(database);
+            DbTransaction tr = current.Value;
+            DbConnection conn = tr != null ? tr.Connection : Open();
             try
             {
                 using (DbCommand cmd = conn.CreateCommand())
@@ -136,11 +123,8 @@ namespace FreeSql
         {
             if (parms == null) return;
             var dict = parms as IDictionary;
-            var pairs = parms as IEnumerable<KeyValuePair<string, object>>;
             if (dict != null)
                 foreach (DictionaryEntry e in dict) AddParameter(cmd, Convert.ToString(e.Key), e.Value);
-            else if (pairs != null)
-                foreach (var e in pairs) AddParameter(cmd, e.Key, e.Value);
             else
                 foreach (PropertyInfo p in parms.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
                     if (p.CanRead && p.GetIndexParameters().Length == 0) AddParameter(cmd, p.Name, p.GetValue(parms, null));
@@ -150,8 +134,6 @@ namespace FreeSql
         {
             DbParameter p = cmd.CreateParameter();
             p.ParameterName = "@" + name.TrimStart('@', ':', '?');
-            if (value != null && value.GetType().IsEnum)
-                value = Convert.ChangeType(value, Enum.GetUnderlyingType(value.GetType()), CultureInfo.InvariantCulture);
             p.Value = value ?? DBNull.Value;
             cmd.Parameters.Add(p);
         }
@@ -171,18 +153,12 @@ namespace FreeSql
             return Run(cmdText, parms, c => c.ExecuteScalar());
         }
 
-        public DataTable ExecuteDataTable(string cmdText, object parms = null)
-        {
-            return FillTable(cmdText, parms, null);
-        }
-
         public Task<DataTable> ExecuteDataTableAsync(string cmdText, object parms = null)
         {
-            DbTransaction tr = current.Value; // the caller's transaction, if any, goes along to the worker thread
-            return Task.Run(() => FillTable(cmdText, parms, tr));
+            return Task.Run(() => ExecuteDataTable(cmdText, parms));
         }
 
-        DataTable FillTable(string cmdText, object parms, DbTransaction tr)
+        public DataTable ExecuteDataTable(string cmdText, object parms = null)
         {
             return Run(cmdText, parms, cmd =>
             {
@@ -193,8 +169,7 @@ namespace FreeSql
                     {
                         string name = string.IsNullOrEmpty(r.GetName(i)) ? "Column" + (i + 1) : r.GetName(i), unique = name;
                         for (int k = 1; dt.Columns.Contains(unique); k++) unique = name + k;
-                        // SQLite values need not match the declared column type: keep them as they come.
-                        dt.Columns.Add(unique, Type == DataType.Sqlite ? typeof(object) : (r.GetFieldType(i) ?? typeof(object)));
+                        dt.Columns.Add(unique, r.GetFieldType(i) ?? typeof(object));
                     }
                     var values = new object[r.FieldCount];
                     dt.BeginLoadData();
@@ -206,7 +181,7 @@ namespace FreeSql
                     dt.EndLoadData();
                     return dt;
                 }
-            }, tr: tr);
+            });
         }
 
         public List<T> Query<T>(string cmdText, object parms = null)
@@ -218,11 +193,6 @@ namespace FreeSql
         {
             List<T> list = Run(cmdText, parms, c => { using (DbDataReader r = c.ExecuteReader()) return Read<T>(r, 1); });
             return list.Count > 0 ? list[0] : default(T);
-        }
-
-        internal List<T> QueryOn<T>(string database, string cmdText, object parms = null)
-        {
-            return Run(cmdText, parms, c => { using (DbDataReader r = c.ExecuteReader()) return Read<T>(r, 0); }, database: database);
         }
 
         // Rows to T: a simple T takes the first column; otherwise columns fill the settable properties of the same name.
@@ -257,8 +227,7 @@ namespace FreeSql
         internal static bool IsSimple(Type t)
         {
             Type u = Nullable.GetUnderlyingType(t) ?? t;
-            return u.IsPrimitive || u.IsEnum || u == typeof(string) || u == typeof(decimal) || u == typeof(DateTime)
-                || u == typeof(DateTimeOffset) || u == typeof(TimeSpan) || u == typeof(Guid) || u == typeof(byte[]);
+            return u.IsPrimitive || u == typeof(string) || u == typeof(decimal) || u == typeof(DateTime) || u == typeof(byte[]);
         }
 
         internal static object ConvertTo(object value, Type t)
@@ -268,20 +237,8 @@ namespace FreeSql
             Type u = Nullable.GetUnderlyingType(t) ?? t;
             if (u.IsInstanceOfType(value)) return value;
             CultureInfo inv = CultureInfo.InvariantCulture;
-            string s = value as string;
-            if (u.IsEnum)
-                return s != null ? Enum.Parse(u, s, true) : Enum.ToObject(u, Convert.ChangeType(value, Enum.GetUnderlyingType(u), inv));
-            if (u == typeof(bool) && s != null)
-            {
-                long n;
-                return long.TryParse(s, NumberStyles.Integer, inv, out n) ? n != 0 : bool.Parse(s);
-            }
-            if (u == typeof(Guid))
-                return value is byte[] ? new Guid((byte[])value) : Guid.Parse(Convert.ToString(value, inv));
             if (u == typeof(string))
                 return value is byte[] ? Convert.ToBase64String((byte[])value) : Convert.ToString(value, inv);
-            if (u == typeof(DateTime) && value is DateTimeOffset) return ((DateTimeOffset)value).DateTime;
-            if (u == typeof(TimeSpan)) return s != null ? TimeSpan.Parse(s, inv) : TimeSpan.FromTicks(Convert.ToInt64(value, inv));
             return Convert.ChangeType(value, u, inv);
         }
     }

@@ -55,14 +55,9 @@ namespace FreeSql
             return Key;
         }
 
-        internal static string Quote(DataType type, string name)
+        internal static string Quote(string name)
         {
-            switch (type)
-            {
-                case DataType.MySql: return "`" + name.Replace("`", "``") + "`";
-                case DataType.SqlServer: return "[" + name.Replace("]", "]]") + "]";
-                default: return "\"" + name.Replace("\"", "\"\"") + "\"";
-            }
+            return "\"" + name.Replace("\"", "\"\"") + "\"";
         }
     }
 
@@ -76,37 +71,28 @@ namespace FreeSql
             if (ado.Type != DataType.Sqlite)
                 throw new NotSupportedException("SyncStructure is implemented for DataType.Sqlite only (the program's local store).");
             EntityMap m = EntityMap.Of(typeof(T));
-            string table = EntityMap.Quote(DataType.Sqlite, m.Table);
+            string table = EntityMap.Quote(m.Table);
             List<string> existing = ado.Query<string>("select name from pragma_table_info(@t)", new { t = m.Table });
             if (existing.Count == 0)
             {
-                string cols = string.Join(", ", m.Props.Select(p => EntityMap.Quote(DataType.Sqlite, p.Name) + " " + ColumnType(m, p)));
+                string cols = string.Join(", ", m.Props.Select(p => EntityMap.Quote(p.Name) + " " + ColumnType(m, p)));
                 ado.ExecuteNonQuery("CREATE TABLE IF NOT EXISTS " + table + " (" + cols + ")");
                 return;
             }
             foreach (PropertyInfo p in m.Props)
                 if (!existing.Any(n => string.Equals(n, p.Name, StringComparison.OrdinalIgnoreCase)))
-                    ado.ExecuteNonQuery("ALTER TABLE " + table + " ADD COLUMN " + EntityMap.Quote(DataType.Sqlite, p.Name) + " " + SqliteType(p));
+                    ado.ExecuteNonQuery("ALTER TABLE " + table + " ADD COLUMN " + EntityMap.Quote(p.Name) + " " + SqliteType(p));
         }
 
+        // The key is the identity; every other column names its type in [Column(DbType = ...)].
         static string ColumnType(EntityMap m, PropertyInfo p)
         {
-            if (p == m.Key && p == m.Identity) return "INTEGER PRIMARY KEY AUTOINCREMENT";
-            return SqliteType(p) + (p == m.Key ? " PRIMARY KEY" : "");
+            return p == m.Key ? "INTEGER PRIMARY KEY AUTOINCREMENT" : SqliteType(p);
         }
 
         static string SqliteType(PropertyInfo p)
         {
-            ColumnAttribute a = EntityMap.Attr(p);
-            if (a != null && !string.IsNullOrEmpty(a.DbType)) return a.DbType;
-            Type t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
-            if (t.IsEnum || t == typeof(bool) || t == typeof(byte) || t == typeof(sbyte) || t == typeof(short) || t == typeof(ushort)
-                || t == typeof(int) || t == typeof(uint) || t == typeof(long) || t == typeof(ulong)) return "INTEGER";
-            if (t == typeof(float) || t == typeof(double)) return "REAL";
-            if (t == typeof(decimal)) return "DECIMAL";
-            if (t == typeof(DateTime) || t == typeof(DateTimeOffset)) return "DATETIME";
-            if (t == typeof(byte[])) return "BLOB";
-            return "TEXT";
+            return EntityMap.Attr(p).DbType;
         }
     }
 
@@ -121,7 +107,7 @@ namespace FreeSql
 
         internal Crud(AdoImpl ado, char mode) { this.ado = ado; this.mode = mode; }
 
-        string Q(string name) { return EntityMap.Quote(ado.Type, name); }
+        string Q(string name) { return EntityMap.Quote(name); }
 
         public List<T> ToList()
         {
@@ -133,7 +119,6 @@ namespace FreeSql
         {
             List<PropertyInfo> cols = map.Props.Where(p => p != map.Identity).ToList();
             for (int i = 0; i < cols.Count; i++) AdoImpl.AddParameter(cmd, "p" + i, cols[i].GetValue(Source, null));
-            if (cols.Count == 0) return "insert into " + Q(map.Table) + (ado.Type == DataType.MySql ? " () values ()" : " default values");
             return "insert into " + Q(map.Table) + " (" + string.Join(", ", cols.Select(p => Q(p.Name))) + ") values ("
                 + string.Join(", ", cols.Select((p, i) => "@p" + i)) + ")";
         }
@@ -166,15 +151,7 @@ namespace FreeSql
         {
             object id = ado.Run("", null, c =>
             {
-                string sql = InsertSql(c);
-                switch (ado.Type)
-                {
-                    case DataType.MySql: sql += "; select last_insert_id()"; break;
-                    case DataType.SqlServer: sql += "; select scope_identity()"; break;
-                    case DataType.PostgreSQL: sql += map.Identity != null ? " returning " + Q(map.Identity.Name) : "; select lastval()"; break;
-                    default: sql += "; select last_insert_rowid()"; break;
-                }
-                c.CommandText = sql;
+                c.CommandText = InsertSql(c) + "; select last_insert_rowid()";
                 return c.ExecuteScalar();
             });
             long result = id == null || id is DBNull ? 0 : Convert.ToInt64(id);

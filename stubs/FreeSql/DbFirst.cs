@@ -1,7 +1,6 @@
 // Small working replacement of the FreeSql ORM, written for this project: a stand-in for the
 // FreeSql package, which no package registry here serves. This file: IDbFirst, reading databases,
-// tables and columns from information_schema (MySQL, PostgreSQL), sys views (SQL Server) or
-// sqlite_master / pragma_table_info (SQLite).
+// tables and columns from information_schema (MySQL, PostgreSQL) or sys views (SQL Server).
 using System;
 using System.Collections.Generic;
 using FreeSql.DatabaseModel;
@@ -11,8 +10,8 @@ namespace FreeSql
     public interface IDbFirst
     {
         List<string> GetDatabases();
-        List<DbTableInfo> GetTablesByDatabase(params string[] database);
-        DbTableInfo GetTableByName(string name, bool ignoreCase = true);
+        List<DbTableInfo> GetTablesByDatabase();
+        DbTableInfo GetTableByName(string name);
     }
 
     internal class DbFirstImpl : IDbFirst
@@ -43,8 +42,6 @@ namespace FreeSql
                     return ado.Query<string>("select datname from pg_database where not datistemplate and datallowconn order by datname");
                 case DataType.SqlServer:
                     return ado.Query<string>("select name from sys.databases where database_id > 4 order by name");
-                case DataType.Sqlite:
-                    return ado.Query<string>("select name from pragma_database_list order by seq");
                 default:
                     throw AdoImpl.OracleUnsupported();
             }
@@ -57,57 +54,44 @@ namespace FreeSql
                 case DataType.MySql: return ado.QuerySingle<string>("select database()");
                 case DataType.PostgreSQL: return ado.QuerySingle<string>("select current_database()");
                 case DataType.SqlServer: return ado.QuerySingle<string>("select db_name()");
-                case DataType.Sqlite: return "main";
                 default: throw AdoImpl.OracleUnsupported();
             }
         }
 
         string DefaultSchema()
         {
-            return ado.Type == DataType.PostgreSQL ? "public" : ado.Type == DataType.SqlServer ? "dbo" : ado.Type == DataType.Sqlite ? "main" : null;
+            return ado.Type == DataType.PostgreSQL ? "public" : ado.Type == DataType.SqlServer ? "dbo" : null;
         }
 
-        public List<DbTableInfo> GetTablesByDatabase(params string[] database)
+        // The tables and views of the connection's own database.
+        public List<DbTableInfo> GetTablesByDatabase()
         {
-            var result = new List<DbTableInfo>();
-            if (database == null || database.Length == 0) database = new[] { CurrentDatabase() };
-            foreach (string db in database)
+            List<TableRow> rows;
+            switch (ado.Type)
             {
-                if (string.IsNullOrEmpty(db)) continue;
-                List<TableRow> rows;
-                switch (ado.Type)
-                {
-                    case DataType.MySql:
-                        rows = ado.Query<TableRow>("select table_schema s, table_name t from information_schema.tables "
-                            + "where table_schema = @db order by table_name", new { db });
-                        break;
-                    case DataType.PostgreSQL:
-                        rows = ado.QueryOn<TableRow>(db, "select table_schema s, table_name t from information_schema.tables "
-                            + "where table_schema not in ('pg_catalog','information_schema') and table_type in ('BASE TABLE','VIEW') "
-                            + "order by table_schema, table_name");
-                        break;
-                    case DataType.SqlServer:
-                        string q = "[" + db.Replace("]", "]]") + "]";
-                        rows = ado.Query<TableRow>("select s.name s, o.name t from " + q + ".sys.objects o join " + q + ".sys.schemas s "
-                            + "on s.schema_id = o.schema_id where o.type in ('U','V') and o.is_ms_shipped = 0 order by s.name, o.name");
-                        break;
-                    case DataType.Sqlite:
-                        rows = ado.Query<TableRow>("select '" + db.Replace("'", "''") + "' s, name t from \"" + db.Replace("\"", "\"\"")
-                            + "\".sqlite_master where type in ('table','view') and name not like 'sqlite_%' order by name");
-                        break;
-                    default:
-                        throw AdoImpl.OracleUnsupported();
-                }
-                foreach (TableRow r in rows)
-                {
-                    bool plain = ado.Type == DataType.MySql || ado.Type == DataType.Sqlite || r.S == DefaultSchema();
-                    result.Add(new DbTableInfo { Schema = r.S, Name = plain ? r.T : r.S + "." + r.T });
-                }
+                case DataType.MySql:
+                    rows = ado.Query<TableRow>("select table_schema s, table_name t from information_schema.tables "
+                        + "where table_schema = database() order by table_name");
+                    break;
+                case DataType.PostgreSQL:
+                    rows = ado.Query<TableRow>("select table_schema s, table_name t from information_schema.tables "
+                        + "where table_schema not in ('pg_catalog','information_schema') and table_type in ('BASE TABLE','VIEW') "
+                        + "order by table_schema, table_name");
+                    break;
+                case DataType.SqlServer:
+                    rows = ado.Query<TableRow>("select s.name s, o.name t from sys.objects o join sys.schemas s "
+                        + "on s.schema_id = o.schema_id where o.type in ('U','V') and o.is_ms_shipped = 0 order by s.name, o.name");
+                    break;
+                default:
+                    throw AdoImpl.OracleUnsupported();
             }
+            var result = new List<DbTableInfo>();
+            foreach (TableRow r in rows)
+                result.Add(new DbTableInfo { Name = ado.Type == DataType.MySql || r.S == DefaultSchema() ? r.T : r.S + "." + r.T });
             return result;
         }
 
-        public DbTableInfo GetTableByName(string name, bool ignoreCase = true)
+        public DbTableInfo GetTableByName(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
             name = name.Replace("[", "").Replace("]", "").Replace("`", "").Replace("\"", "");
@@ -116,7 +100,7 @@ namespace FreeSql
             string table = dot > 0 ? name.Substring(dot + 1) : name;
             if (schema == null) return null;
 
-            // find the table itself (case-insensitively when asked; an exact match wins)
+            // find the table itself (case-insensitively; an exact match wins)
             string find;
             switch (ado.Type)
             {
@@ -128,19 +112,15 @@ namespace FreeSql
                     find = "select s.name s, o.name t from sys.objects o join sys.schemas s on s.schema_id = o.schema_id "
                         + "where o.type in ('U','V') and {0}";
                     break;
-                case DataType.Sqlite:
-                    find = "select 'main' s, name t from sqlite_master where type in ('table','view') and {0}";
-                    break;
                 default:
                     throw AdoImpl.OracleUnsupported();
             }
             string sCol = ado.Type == DataType.SqlServer ? "s.name" : "table_schema";
-            string tCol = ado.Type == DataType.SqlServer ? "o.name" : ado.Type == DataType.Sqlite ? "name" : "table_name";
-            string cond = ignoreCase ? "lower(" + tCol + ") = lower(@t)" : tCol + " = @t";
-            if (ado.Type != DataType.Sqlite) cond += ignoreCase ? " and lower(" + sCol + ") = lower(@s)" : " and " + sCol + " = @s";
+            string tCol = ado.Type == DataType.SqlServer ? "o.name" : "table_name";
+            string cond = "lower(" + tCol + ") = lower(@t) and lower(" + sCol + ") = lower(@s)";
             List<TableRow> found = ado.Query<TableRow>(string.Format(find, cond), new { s = schema, t = table });
             if (found.Count == 0) return null;
-            TableRow hit = found.Find(x => x.T == table && (ado.Type == DataType.Sqlite || x.S == schema)) ?? found[0];
+            TableRow hit = found.Find(x => x.T == table && x.S == schema) ?? found[0];
 
             List<ColumnRow> cols;
             switch (ado.Type)
@@ -172,18 +152,11 @@ namespace FreeSql
                         + "from sys.columns c where c.object_id = object_id(@full) order by c.column_id",
                         new { full = "[" + hit.S.Replace("]", "]]") + "].[" + hit.T.Replace("]", "]]") + "]" });
                     break;
-                default: // Sqlite
-                    cols = ado.Query<ColumnRow>("select name cname, case when \"notnull\" = 0 and pk = 0 then 1 else 0 end nullable, "
-                        + "type tname, 0 maxlen, case when pk > 0 then 1 else 0 end ispk, 0 isident from pragma_table_info(@t) order by cid",
-                        new { t = hit.T });
-                    // an INTEGER PRIMARY KEY alone is the rowid: numbered by SQLite like an identity
-                    List<ColumnRow> pks = cols.FindAll(c => c.IsPk == 1);
-                    if (pks.Count == 1 && string.Equals((pks[0].TName ?? "").Trim(), "INTEGER", StringComparison.OrdinalIgnoreCase)) pks[0].IsIdent = 1;
-                    foreach (ColumnRow c in cols) c.MaxLen = LengthOf(c.TName);
-                    break;
+                default:
+                    throw AdoImpl.OracleUnsupported();
             }
 
-            var info = new DbTableInfo { Schema = hit.S, Name = hit.T };
+            var info = new DbTableInfo { Name = hit.T };
             foreach (ColumnRow c in cols)
                 info.Columns.Add(new DbColumnInfo
                 {
@@ -196,16 +169,6 @@ namespace FreeSql
                     IsIdentity = c.IsIdent != 0
                 });
             return info;
-        }
-
-        // "varchar(50)" -> 50 for character types; 0 otherwise
-        static int LengthOf(string dbType)
-        {
-            string t = (dbType ?? "").ToLowerInvariant();
-            int open = t.IndexOf('('), close = t.IndexOf(')');
-            int n;
-            if (!t.Contains("char") || open < 0 || close < open) return 0;
-            return int.TryParse(t.Substring(open + 1, close - open - 1).Split(',')[0].Trim(), out n) ? n : 0;
         }
 
         // One mapping of database type names (all four providers) to CLR types.

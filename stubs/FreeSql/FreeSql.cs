@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using FreeSql;
 
-public interface IFreeSql : IDisposable
+public interface IFreeSql
 {
     IAdo Ado { get; }
     IDbFirst DbFirst { get; }
@@ -28,21 +28,18 @@ namespace FreeSql
     {
         DataType type;
         string connectionString;
-        Type connectionType;
 
-        /// <summary>providerType, when given, is a DbConnection type to use instead of the built-in one.</summary>
-        public FreeSqlBuilder UseConnectionString(DataType dataType, string connectionString, Type providerType = null)
+        public FreeSqlBuilder UseConnectionString(DataType dataType, string connectionString)
         {
             type = dataType;
             this.connectionString = connectionString;
-            connectionType = providerType;
             return this;
         }
 
         public IFreeSql Build()
         {
             if (connectionString == null) throw new InvalidOperationException("FreeSqlBuilder: call UseConnectionString before Build.");
-            return new FreeSqlImpl(new AdoImpl(type, connectionString, connectionType));
+            return new FreeSqlImpl(new AdoImpl(type, connectionString));
         }
     }
 
@@ -72,7 +69,6 @@ namespace FreeSql
         public IInsert<T> Insert<T>(T source) where T : class { return new Crud<T>(ado, 'I') { Source = source }; }
         public IUpdate<T> Update<T>() where T : class { return new Crud<T>(ado, 'U'); }
         public IDelete<T> Delete<T>(object dywhere) where T : class { return new Crud<T>(ado, 'D') { Key = dywhere }; }
-        public void Dispose() { ado.Dispose(); }
     }
 }
 
@@ -93,7 +89,6 @@ namespace FreeSql.DatabaseModel
     public class DbTableInfo
     {
         public string Name { get; set; }
-        public string Schema { get; set; }
         public List<DbColumnInfo> Columns { get; set; } = new List<DbColumnInfo>();
     }
 

@@ -19,7 +19,6 @@ namespace Prism.Ioc
 
     public interface IContainerRegistry
     {
-        void RegisterSingleton<TFrom, TTo>() where TTo : TFrom;
         void RegisterDialog<TView, TViewModel>(string name) where TView : Window;
     }
 
@@ -47,7 +46,7 @@ namespace Prism.Ioc
 
         public object Resolve(Type type)
         {
-            if (type == typeof(IContainerProvider) || type == typeof(Container)) return this;
+            if (type == typeof(Container)) return this;
             if (singletons.TryGetValue(type, out var done)) return done;
             if (singletonTypes.TryGetValue(type, out var to)) return singletons[type] = Build(to);
             return Build(type);
@@ -64,7 +63,7 @@ namespace Prism.Ioc
 
 namespace Prism.Services.Dialogs
 {
-    public enum ButtonResult { Abort = 3, Cancel = 2, Ignore = 5, No = 7, None = 0, OK = 1, Retry = 4, Yes = 6 }
+    public enum ButtonResult { Cancel = 2, OK = 1 }
 
     public interface IDialogParameters
     {

@@ -46,6 +46,5 @@ namespace Prism.Commands
         public event EventHandler CanExecuteChanged { add { } remove { } }
         public bool CanExecute(object parameter) => true;
         public void Execute(object parameter) => execute((T)parameter);
-        public void Execute(T parameter) => execute(parameter);
     }
 }
