@@ -204,6 +204,7 @@ namespace DBSync.ViewModels
         public Prism.Commands.DelegateCommand OpenSyncJobFormCommand => mOpenSyncJobFormCommand ?? (mOpenSyncJobFormCommand = new Prism.Commands.DelegateCommand(OpenSyncJobForm));
         public Prism.Commands.DelegateCommand<SyncJob> DeleteMirrorCommand => new Prism.Commands.DelegateCommand<SyncJob>(DeleteSyncJob);
         public Prism.Commands.DelegateCommand<SyncJob> EditSyncJobCommand => new Prism.Commands.DelegateCommand<SyncJob>(EditSyncJob);
+        public Prism.Commands.DelegateCommand<SyncJob> ToggleSyncJobCommand => new Prism.Commands.DelegateCommand<SyncJob>(ToggleSyncJob);
         #endregion
 
         #region 任务状态过滤
@@ -948,7 +949,6 @@ namespace DBSync.ViewModels
                             }));
                         });
                     }
-                    obj.IsRun = true;
                     break;
                 case true:
                     if (SyncJobManager.Instance().ContainsKey(obj.Id.ToString()))
