@@ -112,14 +112,64 @@ namespace DBSync.Tests
             try
             {
                 job.StartCommand.Execute();
-                Until(() => job.PeriodMsg != null);
+                Until(() => job.IsError);
             }
             finally
             {
                 job.StopCommand.Execute();
                 Common.Config.EnableTran = false;
             }
+            Assert.Contains("Name", job.Message);
+            Assert.Null(job.PeriodMsg);
             Assert.Equal("old", my.Ado.QuerySingle<string>("SELECT Name FROM tran_dst WHERE ID=1"));
+        }
+
+        [Fact]
+        public void ADuplicateRuleRaisedByTheTargetRemovesTheConflictingRowThenTheBatchIsInserted()
+        {
+            var pg = TestDb.Pg();
+            pg.Ado.ExecuteNonQuery("DROP TABLE IF EXISTS dup_src; CREATE TABLE dup_src(id int primary key, name varchar(50), code varchar(10))");
+            pg.Ado.ExecuteNonQuery("INSERT INTO dup_src VALUES (1,'a','X'),(2,'b','Y')");
+            TestDb.CreateMySqlDatabase("dbsync_dup");
+            var my = TestDb.MySql("dbsync_dup");
+            my.Ado.ExecuteNonQuery("CREATE TABLE dup_dst(ID int primary key, Name varchar(50), Code varchar(10))");
+            my.Ado.ExecuteNonQuery("INSERT INTO dup_dst VALUES (9,'other','X')");
+            // the message format that DeelUnique reads, raised as the target's own duplicate rule
+            my.Ado.ExecuteNonQuery("CREATE TRIGGER dup_rule BEFORE INSERT ON dup_dst FOR EACH ROW BEGIN IF EXISTS(SELECT 1 FROM dup_dst WHERE Code=NEW.Code) THEN " +
+                "SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT='DEF_TABLE -> xy3kt_ship_TABLE ->Code'; END IF; END");
+
+            var job = NewJob("dup_src", "dup_dst", "dbsync_dup", 60);
+            job.FieldMapConfig = JsonConvert.SerializeObject(new List<FieldMap>
+            {
+                new FieldMap { SourceColumn = "id", TargetField = new Field { Name = "ID" } },
+                new FieldMap { SourceColumn = "code", TargetField = new Field { Name = "Code" } },
+            });
+            try
+            {
+                job.StartCommand.Execute();
+                Until(() => job.PeriodMsg != null || job.IsError);
+            }
+            finally
+            {
+                job.StopCommand.Execute();
+            }
+            Assert.False(job.IsError, job.Message);
+            Assert.Equal("1:X,2:Y", my.Ado.QuerySingle<string>("SELECT group_concat(concat(ID,':',Code) ORDER BY ID) FROM dup_dst"));
+        }
+
+        [Fact]
+        public void SqlserverDaoStatementsNameTheSideAndTableTheyAreFor()
+        {
+            var dao = new Services.SqlserverDao(null);
+            var target = new DataTable();
+            target.Columns.Add("code_t");
+            target.Rows.Add("x");
+            var map = new List<FieldMap> { new FieldMap { SourceColumn = "code_s", TargetField = new Field { Name = "code_t" }, TargetIsUnique = true, Key = 2 } };
+            Assert.Equal("[code_s]= N'x'", dao.GetSourceWhereSql(map, target.Rows[0]));
+
+            var trigger = dao.Get_CreateUpdateTimeTrigger("db", "orders", "trg", "delrecord_orders", new List<ColumnInfo> { new ColumnInfo { Name = "id" } });
+            Assert.DoesNotContain("~", trigger);
+            Assert.Contains("update db.dbo.[orders] set", trigger);
         }
     }
 }

@@ -20,6 +20,7 @@ namespace DBSync.Common {
                 var orm = new FreeSqlBuilder()
                     .UseConnectionString(GetDataType(dbtype), dbtype == "MySql" ? $"Server={ip};Port={port};Database={db};User ID={username};Password={password};"
                         : dbtype == "PostgreSQL" ? $"Host={ip};Port={port};Database={db};Username={username};Password={password};"
+                        : dbtype == "Oracle" ? $"Data Source={ip}:{port}/{db};User ID={username};Password={password};"
                         : $"Data Source={ip},{port};Initial Catalog={db};User ID={username};Password={password};"
                     )
                     .Build();

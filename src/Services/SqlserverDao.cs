@@ -47,7 +47,7 @@ namespace DBSync.Services
         {
             var targetsqlList = FieldMapList.Where(x => (x.TargetIsUnique && x.Key == 2 )).ToList();
 
-            return String.Join(" and ", targetsqlList.Select(p => $"{this.lq(p)}= {this.GetParam(dr[p.TargetField.Name], p.TargetField.DataType)}"));
+            return String.Join(" and ", targetsqlList.Select(p => $"{this.lq(p.SourceColumn)}= {this.GetParam(dr[p.TargetField.Name], p.TargetField.DataType)}"));
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace DBSync.Services
         /// </summary>
         public List<ColumnInfo> GetColumns(string dbname, string tablename)
         {
-            return fs.Ado.Query<ColumnInfo>($"select a.name,columnproperty(a.id,a.name,'IsIdentity') as IsIdentity,isnull(i.primary,0) as IsPrimary  ,c.name as DataType,isnull(p.value,'') as description  from {(String.Concat(dbname, ".."))}syscolumns a left join {(String.Concat(dbname, ".."))}systypes c on a.xtype=c.xtype left join {(String.Concat(dbname, ".dbo."))}sysobjects e on a.id=e.id left join {(String.Concat(dbname, "."))}sys.extended_properties p on a.id=p.major_id and a.colid=p.minor_id left join(select name,c.colid, indexproperty(object_id('{(String.Concat(dbname, ".dbo."))}{tablename}'), name, 'IsPrimaryKey') as [primary] from {(String.Concat(dbname, ".."))}sysindexes inner join {(String.Concat(dbname, ".."))}sysindexkeys c on sysindexes.id = c.id and sysindexes.indid = c.indid) i on i.colid = a.colid where (a.id in (select id from {(String.Concat(dbname, ".dbo."))}sysobjects where objectproperty(id, 'tableisfake') = 0 and objectproperty(id, 'isMSShipped') <> 1)) and (p.name='MS_Description' or p.name is null) and e.name='{tablename}' ");
+            return fs.Ado.Query<ColumnInfo>($"select a.name,columnproperty(a.id,a.name,'IsIdentity') as IsIdentity,isnull(i.primary,0) as IsPrimary  ,c.name as DataType,isnull(p.value,'') as description  from {(String.Concat(dbname, ".."))}syscolumns a left join {(String.Concat(dbname, ".."))}systypes c on a.xtype=c.xtype left join {(String.Concat(dbname, ".dbo."))}sysobjects e on a.id=e.id left join {(String.Concat(dbname, "."))}sys.extended_properties p on a.id=p.major_id and a.colid=p.minor_id left join(select name,c.id,c.colid, indexproperty(object_id('{(String.Concat(dbname, ".dbo."))}{tablename}'), name, 'IsPrimaryKey') as [primary] from {(String.Concat(dbname, ".."))}sysindexes inner join {(String.Concat(dbname, ".."))}sysindexkeys c on sysindexes.id = c.id and sysindexes.indid = c.indid where indexproperty(object_id('{(String.Concat(dbname, ".dbo."))}{tablename}'), name, 'IsPrimaryKey') = 1) i on i.id = a.id and i.colid = a.colid where (a.id in (select id from {(String.Concat(dbname, ".dbo."))}sysobjects where objectproperty(id, 'tableisfake') = 0 and objectproperty(id, 'isMSShipped') <> 1)) and (p.name='MS_Description' or p.name is null) and e.name='{tablename}' ");
 
         }
 
@@ -192,7 +192,7 @@ namespace DBSync.Services
         /// </summary>
         public List<string> GetTriggers(string dbname, string tablename)
         {
-            return fs.Ado.Query<string>($"select name from {(String.Concat(dbname, "."))}sys.all_objects where type = 'TR' and object_id=object_id('{tablename}');");
+            return fs.Ado.Query<string>($"select name from {(String.Concat(dbname, "."))}sys.all_objects where type = 'TR' and parent_object_id=object_id('{tablename}');");
         }
 
         /// <summary>
@@ -223,16 +223,16 @@ namespace DBSync.Services
         public void CreateUpdateTimeTrigger(string dbname, string tablename, string triggername, string totablename, List<ColumnInfo> primKeys)
         {
             fs.Ado.ExecuteNonQuery($"CREATE TRIGGER {(String.Concat(dbname, ".dbo."))}{triggername}" +
-                      $" ON {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} FOR UPDATE AS  update {(String.Concat(dbname, ".dbo.~"))}" +
-                        $"~ set {SystemVariable.sourceTime}= getdate()from inserted a where {String.Join(" and ", primKeys.Select(x => "~." + this.lq(x.Name) + "= a." + this.lq(x.Name)))} and not ( " +
+                      $" ON {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} FOR UPDATE AS  update {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)}" +
+                        $" set {SystemVariable.sourceTime}= getdate()from inserted a where {String.Join(" and ", primKeys.Select(x => this.lq(tablename) + "." + this.lq(x.Name) + "= a." + this.lq(x.Name)))} and not ( " +
                         $"{String.Join(" and ", primKeys.Select(x => "update(" + this.lq(x.Name) + ")"))})");
         }
 
         public string Get_CreateUpdateTimeTrigger(string dbname, string tablename, string triggername, string totablename, List<ColumnInfo> primKeys)
         {
             return $"CREATE TRIGGER {(String.Concat(dbname, ".dbo."))}{triggername}" +
-                      $" ON {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} FOR UPDATE AS  update {(String.Concat(dbname, ".dbo.~"))}" +
-                        $"~ set {SystemVariable.sourceTime}= getdate()from inserted a where {String.Join(" and ", primKeys.Select(x => "~." + this.lq(x.Name) + "= a." + this.lq(x.Name)))} and not ( " +
+                      $" ON {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} FOR UPDATE AS  update {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)}" +
+                        $" set {SystemVariable.sourceTime}= getdate()from inserted a where {String.Join(" and ", primKeys.Select(x => this.lq(tablename) + "." + this.lq(x.Name) + "= a." + this.lq(x.Name)))} and not ( " +
                         $"{String.Join(" and ", primKeys.Select(x => "update(" + this.lq(x.Name) + ")"))})";
         }
 
@@ -324,9 +324,9 @@ namespace DBSync.Services
             List<string> sqls = FieldMapList.Where(x => x.TargetField.Name != SystemVariable.targetpri).Select(p => $"t.{this.lq(p)} {this.lq(p.TargetField.Name)}").ToList();
             List<string> sqls2 = FieldMapList.Where(x => x.SourceColumn != SystemVariable.sourcepri).Select(p => $"s.{this.lq(p)}={this.lq(p.SourceColumn)}").ToList();
 
-            string sql2 = IsExistTargetTime ? $"{(String.Concat(dbname, "."))}dbo.{tableName} t with (nolock) right join {(String.Concat(dbname, ".."))}dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (s.{this.lq(SystemVariable.sourceTime)}>'{start}' or s.{this.lq(SystemVariable.sourceTime)}<='{end}')" : $"{(String.Concat(dbname, "."))}dbo.{tableName} t with (nolock) right join {(String.Concat(dbname, ".."))}dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (1=1)";
+            string sql2 = IsExistTargetTime ? $"{(String.Concat(dbname, "."))}dbo.{tableName} t with (nolock) right join {(String.Concat(dbname, "."))}dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (s.{this.lq(SystemVariable.sourceTime)}>'{start}' and s.{this.lq(SystemVariable.sourceTime)}<='{end}')" : $"{(String.Concat(dbname, "."))}dbo.{tableName} t with (nolock) right join {(String.Concat(dbname, "."))}dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (1=1)";
 
-            var sql3 = $" and t.[{SystemVariable.targetpri}] is null";
+            var sql3 = $" or t.[{SystemVariable.targetpri}] is null";
             //数据块优化查询
             if (!string.IsNullOrEmpty(condition))
                 sql2 = sql2 + " and " + condition;

@@ -51,7 +51,7 @@ namespace DBSync.Views
             this.notifyIcon = new System.Windows.Forms.NotifyIcon();
             this.notifyIcon.BalloonTipText = "DBSync";
             this.notifyIcon.Text = "DBSync";
-            this.notifyIcon.Icon = new System.Drawing.Icon(@".\wpfapp1.ico");//程序图标，我放在debug目录下的  
+            this.notifyIcon.Icon = new System.Drawing.Icon(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wpfapp1.ico"));//程序图标，我放在debug目录下的  
             this.notifyIcon.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.NotifyIcon_MouseDoubleClick);
             this.notifyIcon.MouseClick += new System.Windows.Forms.MouseEventHandler(this.NotifyIcon_MouseClick);
             System.Windows.Forms.ContextMenu contextMenu1 = new System.Windows.Forms.ContextMenu();

@@ -168,7 +168,7 @@ namespace DBSync.Models
         async Task<bool> DeelUnique(string message, string sourceWheresql)
         {
             //"DEF_TABLE -> xy3kt_ship_TABLE ->target_item_no"
-            var regEx = @"(?<=(DEF_TABLE[ ]*->[ ]*xy3kt_ship_TABLE)->\S+)";
+            var regEx = @"(?<=(DEF_TABLE[ ]*->[ ]*xy3kt_ship_TABLE)[ ]*->\S+)";
             if (!string.IsNullOrEmpty(message) && Regex.IsMatch(message, regEx))
             {
                 DataTable sourceQuery = (DataTable)await sourceDao.ExecuteDataTableAsync($"SELECT * FROM {SourceTable} where {sourceWheresql}");
@@ -319,13 +319,20 @@ namespace DBSync.Models
                 {
                     log.Error(ex, "DeelInsertUpdate");
                     var ErrorMessage = ex.Message + ex.InnerException?.Message;
+                    var handled = false;
                     foreach (var dr in batch)
                     {
                         if (!long.TryParse(Convert.ToString(dr[TargetPrimaryKey.FirstOrDefault().SourceColumn]), out long id)) continue;
                         string sourceWheresql = $"{TargetPrimaryKey.FirstOrDefault().SourceColumn}={id}";
-                        if (await DeelUnique(ErrorMessage, sourceWheresql)) continue;
-                        DeelUniqueTran(ErrorMessage, sourceWheresql);
+                        if (await DeelUnique(ErrorMessage, sourceWheresql)) { handled = true; continue; }
+                        handled |= DeelUniqueTran(ErrorMessage, sourceWheresql);
                     }
+                    if (!handled) throw;
+                    //冲突记录已删除，重新插入这一批
+                    if (Config.EnableTran)
+                        targetDao.Tran(() => TwoBatchDelete(batch, IsTargetExistDeleteTo));
+                    else
+                        TwoBatchDelete(batch, IsTargetExistDeleteTo);
                 }
                 var done = Math.Min(start + batchSize, rows.Count);
                 Progress = done * 100.0 / rows.Count;
