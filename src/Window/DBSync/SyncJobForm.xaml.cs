@@ -7,7 +7,7 @@ using System.Windows.Controls;
 namespace DBSync.Views
 {
     /// <summary>
-    /// SyncJob.xaml 的交互逻辑
+    /// SyncJobForm.xaml 的交互逻辑
     /// </summary>
     public partial class SyncJobForm : HandyControl.Controls.Window
     {
