@@ -134,7 +134,7 @@ namespace DBSync.Tests
             var my = TestDb.MySql("dbsync_dup");
             my.Ado.ExecuteNonQuery("CREATE TABLE dup_dst(ID int primary key, Name varchar(50), Code varchar(10))");
             my.Ado.ExecuteNonQuery("INSERT INTO dup_dst VALUES (9,'other','X')");
-            // the message format that DeelUnique reads, raised as the target's own duplicate rule
+            // the message format that DealUnique reads, raised as the target's own duplicate rule
             my.Ado.ExecuteNonQuery("CREATE TRIGGER dup_rule BEFORE INSERT ON dup_dst FOR EACH ROW BEGIN IF EXISTS(SELECT 1 FROM dup_dst WHERE Code=NEW.Code) THEN " +
                 "SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT='DEF_TABLE -> xy3kt_ship_TABLE ->Code'; END IF; END");
 

@@ -140,7 +140,7 @@ namespace DBSync.Models
         /// <summary>
         /// 处理外键约束：删除引用了目标表记录的从表记录
         /// </summary>
-        void DeelFK(DataRow dr, string targetWheresql, string ErrorMessage)
+        void DealFK(DataRow dr, string targetWheresql, string ErrorMessage)
         {
             if (!string.IsNullOrEmpty(ErrorMessage) && ErrorMessage.Contains("违反了 DELETE 语句中的 REFERENCE 约束")
                 && ErrorMessage.Contains("belongs to table")
@@ -165,7 +165,7 @@ namespace DBSync.Models
         /// <summary>
         /// 处理唯一键重复：删除目标表中与源数据冲突的记录
         /// </summary>
-        async Task<bool> DeelUnique(string message, string sourceWheresql)
+        async Task<bool> DealUnique(string message, string sourceWheresql)
         {
             //"DEF_TABLE -> xy3kt_ship_TABLE ->target_item_no"
             var regEx = @"(?<=(DEF_TABLE[ ]*->[ ]*xy3kt_ship_TABLE)[ ]*->\S+)";
@@ -210,7 +210,7 @@ namespace DBSync.Models
 
             return false;
         }
-        private bool DeelUniqueTran(string message, string sourceWheresql)
+        private bool DealUniqueTran(string message, string sourceWheresql)
         {
             var regEx = @"(?<=(Tran_DuplicateRule[ ]*->[ ]*Unique_Source2TargetTable[ ]*->))\S+";
             if (!string.IsNullOrEmpty(message) && Regex.IsMatch(message, regEx))
@@ -294,7 +294,7 @@ namespace DBSync.Models
         /// 处理删除不能更新问题
         /// 1、默认先删除再插入，失败时处理唯一键重复
         /// </summary>
-        async Task DeelInsertUpdate(DataTable NeedInsertOrUpdate)
+        async Task DealInsertUpdate(DataTable NeedInsertOrUpdate)
         {
             List<string> IgnoreCols = new List<string>() { "ID" };
             List<FieldMap> TargetPrimaryKey = FieldMapList.Where(x => IgnoreCols.Contains(x.TargetField.Name.ToUpper())).ToList();
@@ -317,15 +317,15 @@ namespace DBSync.Models
                 }
                 catch (Exception ex)
                 {
-                    log.Error(ex, "DeelInsertUpdate");
+                    log.Error(ex, "DealInsertUpdate");
                     var ErrorMessage = ex.Message + ex.InnerException?.Message;
                     var handled = false;
                     foreach (var dr in batch)
                     {
                         if (!long.TryParse(Convert.ToString(dr[TargetPrimaryKey.FirstOrDefault().SourceColumn]), out long id)) continue;
                         string sourceWheresql = $"{TargetPrimaryKey.FirstOrDefault().SourceColumn}={id}";
-                        if (await DeelUnique(ErrorMessage, sourceWheresql)) { handled = true; continue; }
-                        handled |= DeelUniqueTran(ErrorMessage, sourceWheresql);
+                        if (await DealUnique(ErrorMessage, sourceWheresql)) { handled = true; continue; }
+                        handled |= DealUniqueTran(ErrorMessage, sourceWheresql);
                     }
                     if (!handled) throw;
                     //冲突记录已删除，重新插入这一批
@@ -490,7 +490,7 @@ namespace DBSync.Models
                     }
                     else
                     {
-                        await DeelInsertUpdate(sourceQuery);
+                        await DealInsertUpdate(sourceQuery);
                     }
                 }
                 Progress = 100;
