@@ -35,11 +35,11 @@ namespace DBSync.Models
         /// <summary>
         /// 方案1(复杂方案)的表
         /// </summary>
-        private List<string> L1;
+        private List<string> ComplexPlanTables;
         /// <summary>
         /// 方案2(高性能)：快速删除重新插入的源表
         /// </summary>
-        private List<string> L2;
+        private List<string> QuickDeleteThenInsertTables;
         Task task;
         CancellationTokenSource cts;//关闭task
         IFreeSql SourceFS;//原数据访问
@@ -66,7 +66,7 @@ namespace DBSync.Models
         /// </summary>
         int TryCount = 0;
 
-        private static PathLock o_PathLock = new PathLock();//锁
+        private static PathLock TableLock = new PathLock();//锁
         private static readonly System.Threading.SemaphoreSlim InitLock = new System.Threading.SemaphoreSlim(1, 1);
         private Prism.Commands.DelegateCommand mCheckColumnCommand;
         private Prism.Commands.DelegateCommand mAutoMapCommand;
@@ -259,7 +259,7 @@ namespace DBSync.Models
         /// </summary>
         void CheckQuickDeleteThenInsert(string sourceWheresql)
         {
-            if (L2.Contains(SourceTable))
+            if (QuickDeleteThenInsertTables.Contains(SourceTable))
             {
                 var sourceQuery = (DataTable)sourceDao.ExecuteDataTable($"SELECT * FROM {SourceTable} Where {sourceWheresql} ");
                 foreach (DataRow dr in sourceQuery.Rows)
@@ -311,9 +311,9 @@ namespace DBSync.Models
                 try
                 {
                     if (Config.EnableTran)
-                        targetDao.Tran(() => TwoBatchDelete(batch, IsTargetExistDeleteTo));
+                        targetDao.Tran(() => DeleteThenInsertBatch(batch, IsTargetExistDeleteTo));
                     else
-                        TwoBatchDelete(batch, IsTargetExistDeleteTo);
+                        DeleteThenInsertBatch(batch, IsTargetExistDeleteTo);
                 }
                 catch (Exception ex)
                 {
@@ -330,9 +330,9 @@ namespace DBSync.Models
                     if (!handled) throw;
                     //冲突记录已删除，重新插入这一批
                     if (Config.EnableTran)
-                        targetDao.Tran(() => TwoBatchDelete(batch, IsTargetExistDeleteTo));
+                        targetDao.Tran(() => DeleteThenInsertBatch(batch, IsTargetExistDeleteTo));
                     else
-                        TwoBatchDelete(batch, IsTargetExistDeleteTo);
+                        DeleteThenInsertBatch(batch, IsTargetExistDeleteTo);
                 }
                 var done = Math.Min(start + batchSize, rows.Count);
                 Progress = done * 100.0 / rows.Count;
@@ -342,7 +342,7 @@ namespace DBSync.Models
         /// <summary>
         /// 按一批数据的ID从目标表删除
         /// </summary>
-        void OneBatchDelete(IEnumerable<DataRow> DataRowList, bool IsTargetExistAssistTable)
+        void DeleteBatch(IEnumerable<DataRow> DataRowList, bool IsTargetExistAssistTable)
         {
             List<string> IgnoreCols = new List<string>() { "ID" };
             List<FieldMap> TargetPrimaryKey = FieldMapList.Where(x => IgnoreCols.Contains(x.TargetField.Name.ToUpper())).ToList();
@@ -364,7 +364,7 @@ namespace DBSync.Models
             {
                 sql += " and IsNull(IsDelete,0)<>1";
             }
-            SyncJob.o_PathLock.Lock(TargetTable, new TimeSpan(1, 0, 0), () =>
+            TableLock.Lock(TargetTable, new TimeSpan(1, 0, 0), () =>
             {
                 int returnVal = TargetFS.Ado.ExecuteNonQuery(sql, parms);
                 log.Info($"{TargetTable}方案::DELETE FROM 目标表删除条数：{returnVal},当前线程{Thread.CurrentThread.ManagedThreadId}");
@@ -375,9 +375,9 @@ namespace DBSync.Models
         /// <summary>
         /// 先删除再插入一批数据
         /// </summary>
-        void TwoBatchDelete(IEnumerable<DataRow> DataRowList, bool IsTargetExistAssistTable)
+        void DeleteThenInsertBatch(IEnumerable<DataRow> DataRowList, bool IsTargetExistAssistTable)
         {
-            OneBatchDelete(DataRowList, IsTargetExistAssistTable);
+            DeleteBatch(DataRowList, IsTargetExistAssistTable);
             log.Info($"当前线程{Thread.CurrentThread.ManagedThreadId}，{TargetTable}全部删除，随后重新进行插入");
             foreach (var dr in DataRowList)
             {
@@ -484,7 +484,7 @@ namespace DBSync.Models
                 log.Info($"【总记录数】 共需要执行[{SourceTable}] {alltotalcount} 行数据,{jobname}");
                 if (alltotalcount > 0)
                 {
-                    if (L2.Contains(SourceTable))
+                    if (QuickDeleteThenInsertTables.Contains(SourceTable))
                     {
                         CheckQuickDeleteThenInsert(string.IsNullOrWhiteSpace(WhereSql) ? "1=1" : WhereSql);
                     }
@@ -543,8 +543,8 @@ namespace DBSync.Models
                 {
                     FieldMapList = new List<FieldMap>();
                 }
-                L1 = new List<string>();
-                L2 = new List<string>();
+                ComplexPlanTables = new List<string>();
+                QuickDeleteThenInsertTables = new List<string>();
                 SourceFS = DBPool.GetDB(SourceDBType, SourceIP, SourcePort, SourceDB, SourceUserName, SourcePassword);
                 TargetFS = DBPool.GetDB(TargetDBType, TargetIP, TargetPort, TargetDB, TargetUserName, TargetPassword);
                 sourceDao = new SqlserverDao(SourceFS);
