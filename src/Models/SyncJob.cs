@@ -171,7 +171,7 @@ namespace DBSync.Models
             var regEx = @"(?<=(DEF_TABLE[ ]*->[ ]*xy3kt_ship_TABLE)[ ]*->\S+)";
             if (!string.IsNullOrEmpty(message) && Regex.IsMatch(message, regEx))
             {
-                DataTable sourceQuery = (DataTable)await sourceDao.ExecuteDataTableAsync($"SELECT * FROM {SourceTable} where {sourceWheresql}");
+                DataTable sourceQuery = await sourceDao.ExecuteDataTableAsync($"SELECT * FROM {SourceTable} where {sourceWheresql}");
                 var errCols = FieldMapList?.Where(p => message.Contains(p.TargetField.Name))
                                     .ToList();
                 if (errCols is null || errCols.Count <= 0)
@@ -188,18 +188,18 @@ namespace DBSync.Models
                     }
                     if (!deleted.Add(string.Join("|", parms.Values))) continue;
                     string targetWheresql = string.Join(" and ", conditions);
-                    var n = "";
+                    var deleteSql = "";
                     if (IsTargetExistDeleteTo)
                     {
                         log.Debug($"目标表::存在删除记录::{targetWheresql}");
-                        n = $"DELETE FROM {TargetTable} WHERE IsNull(IsDelete,0)<>1 and ";
+                        deleteSql = $"DELETE FROM {TargetTable} WHERE IsNull(IsDelete,0)<>1 and ";
                     }
                     else
                     {
                         log.Debug($"目标表不存在删除::{targetWheresql}");
-                        n = $"DELETE FROM {TargetTable} WHERE ";
+                        deleteSql = $"DELETE FROM {TargetTable} WHERE ";
                     }
-                    string sql = $"{n} ({targetWheresql})";
+                    string sql = $"{deleteSql} ({targetWheresql})";
                     log.Info($"执行删除方案中的自定义更新键：{sql}");
                     TargetFS.Ado.ExecuteNonQuery(sql, parms);
                 }
@@ -215,7 +215,7 @@ namespace DBSync.Models
             var regEx = @"(?<=(Tran_DuplicateRule[ ]*->[ ]*Unique_Source2TargetTable[ ]*->))\S+";
             if (!string.IsNullOrEmpty(message) && Regex.IsMatch(message, regEx))
             {
-                DataTable sourceQuery = (DataTable)sourceDao.ExecuteDataTable($"SELECT * FROM {SourceTable} where {sourceWheresql}");
+                DataTable sourceQuery = sourceDao.ExecuteDataTable($"SELECT * FROM {SourceTable} where {sourceWheresql}");
                 var errCols = FieldMapList?.Where(p => message.Contains(p.TargetField.Name))
                                     .ToList();
                 if (errCols is null || errCols.Count <= 0)
@@ -232,18 +232,18 @@ namespace DBSync.Models
                     }
                     if (!deleted.Add(string.Join("|", parms.Values))) continue;
                     string targetWheresql = string.Join(" and ", conditions);
-                    var n = "";
+                    var deleteSql = "";
                     if (IsTargetExistDeleteTo)
                     {
                         log.Debug($"目标表::存在删除记录::{targetWheresql}");
-                        n = $"DELETE FROM {TargetTable} WHERE IsNull(IsDelete,0)<>1 and ";
+                        deleteSql = $"DELETE FROM {TargetTable} WHERE IsNull(IsDelete,0)<>1 and ";
                     }
                     else
                     {
                         log.Debug($"目标表不存在删除::{targetWheresql}");
-                        n = $"DELETE FROM {TargetTable} WHERE ";
+                        deleteSql = $"DELETE FROM {TargetTable} WHERE ";
                     }
-                    string sql = $"{n} ({targetWheresql})";
+                    string sql = $"{deleteSql} ({targetWheresql})";
                     log.Info($"执行方案中的自定义更新键：{sql}");
                     TargetFS.Ado.ExecuteNonQuery(sql, parms);
                 }
@@ -261,7 +261,7 @@ namespace DBSync.Models
         {
             if (QuickDeleteThenInsertTables.Contains(SourceTable))
             {
-                var sourceQuery = (DataTable)sourceDao.ExecuteDataTable($"SELECT * FROM {SourceTable} Where {sourceWheresql} ");
+                var sourceQuery = sourceDao.ExecuteDataTable($"SELECT * FROM {SourceTable} Where {sourceWheresql} ");
                 foreach (DataRow dr in sourceQuery.Rows)
                 {
                     var oldId = dr[SourceTable.TrimStart('[').TrimEnd(']') + "Id"];
@@ -271,19 +271,19 @@ namespace DBSync.Models
                         { "invoicenumber", dr["invoicenumber"] },
                         { "billnumber", dr["billnumber"] }
                     };
-                    var n = $"DELETE FROM {TargetTable} Where invtime=@invtime and invoicenumber=@invoicenumber and billnumber=@billnumber ";
-                    log.Info(n);
-                    TargetFS.Ado.ExecuteNonQuery(n, keyParms);
-                    var dic2 = new Dictionary<string, object>();
+                    var deleteSql = $"DELETE FROM {TargetTable} Where invtime=@invtime and invoicenumber=@invoicenumber and billnumber=@billnumber ";
+                    log.Info(deleteSql);
+                    TargetFS.Ado.ExecuteNonQuery(deleteSql, keyParms);
+                    var columnParams = new Dictionary<string, object>();
                     var parms = new Dictionary<string, object>();
                     foreach (var item in FieldMapList)
                     {
-                        parms.Add($"v{dic2.Count}", dr[item.SourceColumn]);
-                        dic2.Add($"[{item.TargetField.Name}]", $"@v{dic2.Count}");
+                        parms.Add($"v{columnParams.Count}", dr[item.SourceColumn]);
+                        columnParams.Add($"[{item.TargetField.Name}]", $"@v{columnParams.Count}");
                     }
-                    var uri = $"INSERT INTO {TargetTable} ( {string.Join(",", dic2.Keys)} ) VALUES ( {string.Join(",", dic2.Values)} ) ";
-                    log.Info($"正在执行:{uri}");
-                    TargetFS.Ado.ExecuteNonQuery(uri, parms);
+                    var insertSql = $"INSERT INTO {TargetTable} ( {string.Join(",", columnParams.Keys)} ) VALUES ( {string.Join(",", columnParams.Values)} ) ";
+                    log.Info($"正在执行:{insertSql}");
+                    TargetFS.Ado.ExecuteNonQuery(insertSql, parms);
                     log.Info($"快速删除重新插入源数据:{SourceTable}.Id:{oldId}");
                 }
             }
@@ -296,8 +296,8 @@ namespace DBSync.Models
         /// </summary>
         async Task DealInsertUpdate(DataTable NeedInsertOrUpdate)
         {
-            List<string> IgnoreCols = new List<string>() { "ID" };
-            List<FieldMap> TargetPrimaryKey = FieldMapList.Where(x => IgnoreCols.Contains(x.TargetField.Name.ToUpper())).ToList();
+            List<string> IdColumns = new List<string>() { "ID" };
+            List<FieldMap> TargetPrimaryKey = FieldMapList.Where(x => IdColumns.Contains(x.TargetField.Name.ToUpper())).ToList();
             if (TargetPrimaryKey.Count < 1)
             {
                 log.Warn($"{TargetTable}没有ID字段映射");
@@ -344,8 +344,8 @@ namespace DBSync.Models
         /// </summary>
         void DeleteBatch(IEnumerable<DataRow> DataRowList, bool IsTargetExistAssistTable)
         {
-            List<string> IgnoreCols = new List<string>() { "ID" };
-            List<FieldMap> TargetPrimaryKey = FieldMapList.Where(x => IgnoreCols.Contains(x.TargetField.Name.ToUpper())).ToList();
+            List<string> IdColumns = new List<string>() { "ID" };
+            List<FieldMap> TargetPrimaryKey = FieldMapList.Where(x => IdColumns.Contains(x.TargetField.Name.ToUpper())).ToList();
             if (TargetPrimaryKey.Count < 1)
             {
                 return;
@@ -381,14 +381,14 @@ namespace DBSync.Models
             log.Info($"当前线程{Thread.CurrentThread.ManagedThreadId}，{TargetTable}全部删除，随后重新进行插入");
             foreach (var dr in DataRowList)
             {
-                var dic2 = new Dictionary<string, object>();
+                var columnParams = new Dictionary<string, object>();
                 var parms = new Dictionary<string, object>();
                 foreach (var item in FieldMapList)
                 {
-                    parms.Add($"v{dic2.Count}", dr[item.SourceColumn]);
-                    dic2.Add($"[{item.TargetField.Name}]", $"@v{dic2.Count}");
+                    parms.Add($"v{columnParams.Count}", dr[item.SourceColumn]);
+                    columnParams.Add($"[{item.TargetField.Name}]", $"@v{columnParams.Count}");
                 }
-                var sql = $"INSERT INTO {TargetTable} ( {string.Join(",", dic2.Keys)} ) VALUES ( {string.Join(",", dic2.Values)} ) ";
+                var sql = $"INSERT INTO {TargetTable} ( {string.Join(",", columnParams.Keys)} ) VALUES ( {string.Join(",", columnParams.Values)} ) ";
                 TargetFS.Ado.ExecuteNonQuery(sql, parms);
             }
         }
@@ -402,9 +402,9 @@ namespace DBSync.Models
             var sourceColumnList = SourceFS.DbFirst.GetTableByName(SourceTable)?.Columns ?? new List<DbColumnInfo>();
             var targetColumnList = TargetFS.DbFirst.GetTableByName(TargetTable)?.Columns ?? new List<DbColumnInfo>();
             var sourceColumns = (from a in sourceColumnList
-                                 select a.Name).ToList<string>();
+                                 select a.Name).ToList();
             var targetColumns = (from a in targetColumnList
-                                 select a.Name).ToList<string>();
+                                 select a.Name).ToList();
             var sourceNotExist = $"没有源数据";
             var targetNotExist = $"没有目标数据";
             var sourceNotExistColumns = from a in FieldMapList
@@ -416,14 +416,14 @@ namespace DBSync.Models
 
             var IsSame = true;
             //目标缺少字段  
-            if (targetNotExistColumns.Any<string>())
+            if (targetNotExistColumns.Any())
             {
                 targetNotExist = $"源数据{sourceColumns.Count}列，目标表 {TargetTable} 缺少 {string.Join(",", targetNotExistColumns)} 字段";
                 IsSame = false;
                 log.Warn(targetNotExist);
             }
             //源缺少字段
-            if (sourceNotExistColumns.Any<string>())
+            if (sourceNotExistColumns.Any())
             {
                 sourceNotExist = $"目标表{targetColumns.Count}列，源数据 {SourceTable} 缺少 {string.Join(",", sourceNotExistColumns)} 字段";
                 IsSame = false;
@@ -438,8 +438,8 @@ namespace DBSync.Models
                 if (!sourceColumnList.Any(m => m.Name == item.SourceColumn) || !targetColumnList.Any(m => m.Name == item.TargetField.Name))
                     continue;
                 var sourceDbcol = sourceColumnList.FirstOrDefault(m => m.Name == item.SourceColumn);
-                var mysqlDbcol = targetColumnList.FirstOrDefault(m => m.Name == item.TargetField.Name);
-                if ((!sourceDbcol.IsNullable && mysqlDbcol.IsNullable) || sourceDbcol.CsType != mysqlDbcol.CsType || sourceDbcol.MaxLength != mysqlDbcol.MaxLength)
+                var targetDbcol = targetColumnList.FirstOrDefault(m => m.Name == item.TargetField.Name);
+                if ((!sourceDbcol.IsNullable && targetDbcol.IsNullable) || sourceDbcol.CsType != targetDbcol.CsType || sourceDbcol.MaxLength != targetDbcol.MaxLength)
                 {
                     item.IsColumnCorrect = "禁用";
                     IsSame = false;
@@ -479,7 +479,7 @@ namespace DBSync.Models
             try
             {
                 string sql = $"SELECT * FROM {SourceTable}{(string.IsNullOrWhiteSpace(WhereSql) ? "" : $" WHERE {WhereSql}")}";
-                DataTable sourceQuery = (DataTable)await sourceDao.ExecuteDataTableAsync(sql);
+                DataTable sourceQuery = await sourceDao.ExecuteDataTableAsync(sql);
                 int alltotalcount = sourceQuery?.Rows.Count ?? 0;
                 log.Info($"【总记录数】 共需要执行[{SourceTable}] {alltotalcount} 行数据,{jobname}");
                 if (alltotalcount > 0)
