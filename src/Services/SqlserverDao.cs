@@ -138,7 +138,7 @@ namespace DBSync.Services
                 return;
             Action act = () =>
             {
-                fs.Ado.ExecuteNonQuery($"update {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} set {this.lq(SystemVariable.sourceTime)}=getdate() where {this.lq(SystemVariable.sourcepri)} in('{String.Join("','", keys.Select(k => k?.Replace("'", "''")))}')");
+                fs.Ado.ExecuteNonQuery($"update {dbname}.dbo.{this.lq(tablename)} set {this.lq(SystemVariable.sourceTime)}=getdate() where {this.lq(SystemVariable.sourcepri)} in('{String.Join("','", keys.Select(k => k?.Replace("'", "''")))}')");
             };
             fs.Tran(act);
         }
@@ -175,7 +175,7 @@ namespace DBSync.Services
         /// </summary>
         public List<ColumnInfo> GetColumns(string dbname, string tablename)
         {
-            return fs.Ado.Query<ColumnInfo>($"select a.name,columnproperty(a.id,a.name,'IsIdentity') as IsIdentity,isnull(i.primary,0) as IsPrimary  ,c.name as DataType,isnull(p.value,'') as description  from {(String.Concat(dbname, ".."))}syscolumns a left join {(String.Concat(dbname, ".."))}systypes c on a.xtype=c.xtype left join {(String.Concat(dbname, ".dbo."))}sysobjects e on a.id=e.id left join {(String.Concat(dbname, "."))}sys.extended_properties p on a.id=p.major_id and a.colid=p.minor_id left join(select name,c.id,c.colid, indexproperty(object_id('{(String.Concat(dbname, ".dbo."))}{tablename}'), name, 'IsPrimaryKey') as [primary] from {(String.Concat(dbname, ".."))}sysindexes inner join {(String.Concat(dbname, ".."))}sysindexkeys c on sysindexes.id = c.id and sysindexes.indid = c.indid where indexproperty(object_id('{(String.Concat(dbname, ".dbo."))}{tablename}'), name, 'IsPrimaryKey') = 1) i on i.id = a.id and i.colid = a.colid where (a.id in (select id from {(String.Concat(dbname, ".dbo."))}sysobjects where objectproperty(id, 'tableisfake') = 0 and objectproperty(id, 'isMSShipped') <> 1)) and (p.name='MS_Description' or p.name is null) and e.name='{tablename}' ");
+            return fs.Ado.Query<ColumnInfo>($"select a.name,columnproperty(a.id,a.name,'IsIdentity') as IsIdentity,isnull(i.primary,0) as IsPrimary  ,c.name as DataType,isnull(p.value,'') as description  from {dbname}..syscolumns a left join {dbname}..systypes c on a.xtype=c.xtype left join {dbname}.dbo.sysobjects e on a.id=e.id left join {dbname}.sys.extended_properties p on a.id=p.major_id and a.colid=p.minor_id left join(select name,c.id,c.colid, indexproperty(object_id('{dbname}.dbo.{tablename}'), name, 'IsPrimaryKey') as [primary] from {dbname}..sysindexes inner join {dbname}..sysindexkeys c on sysindexes.id = c.id and sysindexes.indid = c.indid where indexproperty(object_id('{dbname}.dbo.{tablename}'), name, 'IsPrimaryKey') = 1) i on i.id = a.id and i.colid = a.colid where (a.id in (select id from {dbname}.dbo.sysobjects where objectproperty(id, 'tableisfake') = 0 and objectproperty(id, 'isMSShipped') <> 1)) and (p.name='MS_Description' or p.name is null) and e.name='{tablename}' ");
 
         }
 
@@ -184,7 +184,7 @@ namespace DBSync.Services
         /// </summary>
         public List<IndexWithColumn> GetIndexsWithColumn(string dbname, string tablename)
         {
-            return fs.Ado.Query<IndexWithColumn>($"select i.name IndexName,col_name(t.object_id,c.column_id) IncludeColumn,ds.dsname,ds.IsIdentity,i.type_desc TypeDesc,is_unique IsUnique,is_primary_key IsPrimary from {(String.Concat(dbname, "."))}sys.indexes i join {(String.Concat(dbname, "."))}sys.tables t on i.object_id=t.object_id left join {(String.Concat(dbname, "."))}sys.index_columns c on i.object_id=c.object_id and i.index_id=c.index_id left join (select d.name+'..'+c.name dsname,c.object_id,c.IsIdentity  from {(String.Concat(dbname, "."))}sys.tables c left join dbo.sysdatabases d on d.dbid=db_id()) ds on i.object_id=ds.object_id where i.object_id=object_id('{tablename}')");
+            return fs.Ado.Query<IndexWithColumn>($"select i.name IndexName,col_name(t.object_id,c.column_id) IncludeColumn,ds.dsname,ds.IsIdentity,i.type_desc TypeDesc,is_unique IsUnique,is_primary_key IsPrimary from {dbname}.sys.indexes i join {dbname}.sys.tables t on i.object_id=t.object_id left join {dbname}.sys.index_columns c on i.object_id=c.object_id and i.index_id=c.index_id left join (select d.name+'..'+c.name dsname,c.object_id,c.IsIdentity  from {dbname}.sys.tables c left join dbo.sysdatabases d on d.dbid=db_id()) ds on i.object_id=ds.object_id where i.object_id=object_id('{tablename}')");
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace DBSync.Services
         /// </summary>
         public List<string> GetTriggers(string dbname, string tablename)
         {
-            return fs.Ado.Query<string>($"select name from {(String.Concat(dbname, "."))}sys.all_objects where type = 'TR' and parent_object_id=object_id('{tablename}');");
+            return fs.Ado.Query<string>($"select name from {dbname}.sys.all_objects where type = 'TR' and parent_object_id=object_id('{tablename}');");
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace DBSync.Services
         /// </summary>
         public bool IsExistTable(string dbname, string tablename)
         {
-            return fs.Ado.QuerySingle<int>($"select 1 from {(String.Concat(dbname, "."))}sys.tables where name=@tablename", new { tablename = tablename }) == 1;
+            return fs.Ado.QuerySingle<int>($"select 1 from {dbname}.sys.tables where name=@tablename", new { tablename = tablename }) == 1;
         }
 
         /// <summary>
@@ -208,42 +208,42 @@ namespace DBSync.Services
         /// </summary>
         public void CreateDeleteTrigger(string dbname, string tablename, string triggername, string totablename, List<ColumnInfo> primKeys)
         {
-            fs.Ado.ExecuteNonQuery($"CREATE TRIGGER {(String.Concat(dbname, ".dbo."))}{this.lq(triggername)} ON {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} FOR DELETE AS  insert into {(String.Concat(dbname, ".dbo."))}{this.lq(totablename)}(" + String.Join(",", primKeys.Select(x => this.lq(x))) +
+            fs.Ado.ExecuteNonQuery($"CREATE TRIGGER {dbname}.dbo.{this.lq(triggername)} ON {dbname}.dbo.{this.lq(tablename)} FOR DELETE AS  insert into {dbname}.dbo.{this.lq(totablename)}(" + String.Join(",", primKeys.Select(x => this.lq(x))) +
                 $",dbsync_oldprimary) select DELETED.{String.Join(",DELETED.", primKeys.Select(x => this.lq(x)))},'{SystemVariable.Key}'+'/'+cast({String.Join("+','+", primKeys.Select(x => this.ConvertPrimaryToString("DELETED." + this.lq(x.Name), this.GetDataTypeString(x))))} as varchar(500))  from deleted");
 
         }
 
         public string Get_CreateDeleteTrigger(string dbname, string tablename, string triggername, string totablename, List<ColumnInfo> primKeys)
         {
-            return $"CREATE TRIGGER {(String.Concat(dbname, ".dbo."))}{this.lq(triggername)} ON {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} FOR DELETE AS  insert into {(String.Concat(dbname, ".dbo."))}{this.lq(totablename)}(" + String.Join(",", primKeys.Select(x => this.lq(x))) +
+            return $"CREATE TRIGGER {dbname}.dbo.{this.lq(triggername)} ON {dbname}.dbo.{this.lq(tablename)} FOR DELETE AS  insert into {dbname}.dbo.{this.lq(totablename)}(" + String.Join(",", primKeys.Select(x => this.lq(x))) +
                 $",dbsync_oldprimary) select DELETED.{String.Join(",DELETED.", primKeys.Select(x => this.lq(x)))},'{SystemVariable.Key}'+'/'+cast({String.Join("+','+", primKeys.Select(x => this.ConvertPrimaryToString("DELETED." + this.lq(x.Name), this.GetDataTypeString(x))))} as varchar(500))  from deleted";
 
         }
 
         public void CreateUpdateTimeTrigger(string dbname, string tablename, string triggername, string totablename, List<ColumnInfo> primKeys)
         {
-            fs.Ado.ExecuteNonQuery($"CREATE TRIGGER {(String.Concat(dbname, ".dbo."))}{triggername}" +
-                      $" ON {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} FOR UPDATE AS  update {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)}" +
+            fs.Ado.ExecuteNonQuery($"CREATE TRIGGER {dbname}.dbo.{triggername}" +
+                      $" ON {dbname}.dbo.{this.lq(tablename)} FOR UPDATE AS  update {dbname}.dbo.{this.lq(tablename)}" +
                         $" set {SystemVariable.sourceTime}= getdate()from inserted a where {String.Join(" and ", primKeys.Select(x => this.lq(tablename) + "." + this.lq(x.Name) + "= a." + this.lq(x.Name)))} and not ( " +
                         $"{String.Join(" and ", primKeys.Select(x => "update(" + this.lq(x.Name) + ")"))})");
         }
 
         public string Get_CreateUpdateTimeTrigger(string dbname, string tablename, string triggername, string totablename, List<ColumnInfo> primKeys)
         {
-            return $"CREATE TRIGGER {(String.Concat(dbname, ".dbo."))}{triggername}" +
-                      $" ON {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} FOR UPDATE AS  update {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)}" +
+            return $"CREATE TRIGGER {dbname}.dbo.{triggername}" +
+                      $" ON {dbname}.dbo.{this.lq(tablename)} FOR UPDATE AS  update {dbname}.dbo.{this.lq(tablename)}" +
                         $" set {SystemVariable.sourceTime}= getdate()from inserted a where {String.Join(" and ", primKeys.Select(x => this.lq(tablename) + "." + this.lq(x.Name) + "= a." + this.lq(x.Name)))} and not ( " +
                         $"{String.Join(" and ", primKeys.Select(x => "update(" + this.lq(x.Name) + ")"))})";
         }
 
         public void CreateUpdateIdTrigger(string dbname, string tablename, string triggername, string totablename, List<ColumnInfo> primKeys)
         {
-            fs.Ado.ExecuteNonQuery($"CREATE TRIGGER {(String.Concat(dbname, ".dbo."))}{this.lq(triggername)} ON {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} FOR UPDATE AS  insert into {(String.Concat(dbname, ".dbo."))}{this.lq(totablename)}(" + String.Join(",", primKeys.Select(x => this.lq(x))) + $",dbsync_oldprimary) select DELETED.{String.Join(",DELETED.", primKeys.Select(x => this.lq(x)))},'{SystemVariable.Key}'+'/'+cast({String.Join("+','+", primKeys.Select(x => this.ConvertPrimaryToString("DELETED." + this.lq(x.Name), this.GetDataTypeString(x))))} as varchar(500))   from deleted  where not exists(select 1 from inserted where " + String.Join(" and ", primKeys.Select(x => "DELETED." + this.lq(x.Name) + "=inserted." + this.lq(x.Name))) + ")");
+            fs.Ado.ExecuteNonQuery($"CREATE TRIGGER {dbname}.dbo.{this.lq(triggername)} ON {dbname}.dbo.{this.lq(tablename)} FOR UPDATE AS  insert into {dbname}.dbo.{this.lq(totablename)}(" + String.Join(",", primKeys.Select(x => this.lq(x))) + $",dbsync_oldprimary) select DELETED.{String.Join(",DELETED.", primKeys.Select(x => this.lq(x)))},'{SystemVariable.Key}'+'/'+cast({String.Join("+','+", primKeys.Select(x => this.ConvertPrimaryToString("DELETED." + this.lq(x.Name), this.GetDataTypeString(x))))} as varchar(500))   from deleted  where not exists(select 1 from inserted where " + String.Join(" and ", primKeys.Select(x => "DELETED." + this.lq(x.Name) + "=inserted." + this.lq(x.Name))) + ")");
         }
 
         public string Get_CreateUpdateIdTrigger(string dbname, string tablename, string triggername, string totablename, List<ColumnInfo> primKeys)
         {
-            return $"CREATE TRIGGER {(String.Concat(dbname, ".dbo."))}{this.lq(triggername)} ON {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} FOR UPDATE AS  insert into {(String.Concat(dbname, ".dbo."))}{this.lq(totablename)}(" + String.Join(",", primKeys.Select(x => this.lq(x))) + $",dbsync_oldprimary) select DELETED.{String.Join(",DELETED.", primKeys.Select(x => this.lq(x)))},'{SystemVariable.Key}'+'/'+cast({String.Join("+','+", primKeys.Select(x => this.ConvertPrimaryToString("DELETED." + this.lq(x.Name), this.GetDataTypeString(x))))} as varchar(500))   from deleted  where not exists(select 1 from inserted where " + String.Join(" and ", primKeys.Select(x => "DELETED." + this.lq(x.Name) + "=inserted." + this.lq(x.Name))) + ")";
+            return $"CREATE TRIGGER {dbname}.dbo.{this.lq(triggername)} ON {dbname}.dbo.{this.lq(tablename)} FOR UPDATE AS  insert into {dbname}.dbo.{this.lq(totablename)}(" + String.Join(",", primKeys.Select(x => this.lq(x))) + $",dbsync_oldprimary) select DELETED.{String.Join(",DELETED.", primKeys.Select(x => this.lq(x)))},'{SystemVariable.Key}'+'/'+cast({String.Join("+','+", primKeys.Select(x => this.ConvertPrimaryToString("DELETED." + this.lq(x.Name), this.GetDataTypeString(x))))} as varchar(500))   from deleted  where not exists(select 1 from inserted where " + String.Join(" and ", primKeys.Select(x => "DELETED." + this.lq(x.Name) + "=inserted." + this.lq(x.Name))) + ")";
         }
 
         /// <summary>
@@ -251,7 +251,7 @@ namespace DBSync.Services
         /// </summary>
         public string GetTriggerContentByName(string dbname, string tablename, string triggername)
         {
-            return fs.Ado.QuerySingle<string>($"select c.text from {(String.Concat(dbname, "."))}dbo.sysobjects o left join {(String.Concat(dbname, "."))}dbo.syscomments c on o.id=c.id where o.id=object_id('{(String.Concat(dbname, ".dbo."))}{triggername}') and o.parent_obj=object_id('{(String.Concat(dbname, ".dbo."))}{tablename}')");
+            return fs.Ado.QuerySingle<string>($"select c.text from {dbname}.dbo.sysobjects o left join {dbname}.dbo.syscomments c on o.id=c.id where o.id=object_id('{dbname}.dbo.{triggername}') and o.parent_obj=object_id('{dbname}.dbo.{tablename}')");
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace DBSync.Services
                 return;
             Action act = () =>
             {
-                fs.Ado.ExecuteNonQuery($"update {(String.Concat(dbname, ".dbo."))}{this.lq(tablename)} set {this.lq(SystemVariable.targetTime)}=getdate() where {this.lq(SystemVariable.targetpri)} in('{String.Join("','", keys.Select(k => k?.Replace("'", "''")))}')");
+                fs.Ado.ExecuteNonQuery($"update {dbname}.dbo.{this.lq(tablename)} set {this.lq(SystemVariable.targetTime)}=getdate() where {this.lq(SystemVariable.targetpri)} in('{String.Join("','", keys.Select(k => k?.Replace("'", "''")))}')");
             };
             fs.Tran(act);
         }
@@ -281,7 +281,7 @@ namespace DBSync.Services
         /// </summary>
         public List<string> GetTablesBySchema(string dbname)
         {
-            return fs.Ado.Query<string>($"select schema_name(schema_id)+'.'+name table_schema from {(String.Concat(dbname, "."))}sys.tables where name='{SystemVariable.ToDeleteTable}'");
+            return fs.Ado.Query<string>($"select schema_name(schema_id)+'.'+name table_schema from {dbname}.sys.tables where name='{SystemVariable.ToDeleteTable}'");
         }
 
         /// <summary>
@@ -299,7 +299,7 @@ namespace DBSync.Services
 
         public DateTime GetMaxTargetTime(string dbname, string tablename)
         {
-            return fs.Ado.ExecuteScalar($"select max({this.lq(SystemVariable.sourceTime)}) from {(String.Concat(dbname, ".."))}{tablename}") == DBNull.Value ? DateTime.MinValue : DateTime.Parse(fs.Ado.ExecuteScalar($"select max({this.lq(SystemVariable.sourceTime)}) from {(String.Concat(dbname, ".."))}{tablename}").ToString());
+            return fs.Ado.ExecuteScalar($"select max({this.lq(SystemVariable.sourceTime)}) from {dbname}..{tablename}") == DBNull.Value ? DateTime.MinValue : DateTime.Parse(fs.Ado.ExecuteScalar($"select max({this.lq(SystemVariable.sourceTime)}) from {dbname}..{tablename}").ToString());
 
         }
 
@@ -308,7 +308,7 @@ namespace DBSync.Services
         /// </summary>
         public DateTime GetMaxSourceTime(string dbname, string tablename)
         {
-            var maxTime = fs.Ado.ExecuteScalar($"select max({this.lq(SystemVariable.sourceTime)}) from {(String.Concat(dbname, ".."))}{tablename}");
+            var maxTime = fs.Ado.ExecuteScalar($"select max({this.lq(SystemVariable.sourceTime)}) from {dbname}..{tablename}");
             return maxTime == null || maxTime == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(maxTime);
         }
 
@@ -324,7 +324,7 @@ namespace DBSync.Services
             List<string> sqls = FieldMapList.Where(x => x.TargetField.Name != SystemVariable.targetpri).Select(p => $"t.{this.lq(p)} {this.lq(p.TargetField.Name)}").ToList();
             List<string> sqls2 = FieldMapList.Where(x => x.SourceColumn != SystemVariable.sourcepri).Select(p => $"s.{this.lq(p)}={this.lq(p.SourceColumn)}").ToList();
 
-            string sql2 = IsExistTargetTime ? $"{(String.Concat(dbname, "."))}dbo.{tableName} t with (nolock) right join {(String.Concat(dbname, "."))}dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (s.{this.lq(SystemVariable.sourceTime)}>'{start}' and s.{this.lq(SystemVariable.sourceTime)}<='{end}')" : $"{(String.Concat(dbname, "."))}dbo.{tableName} t with (nolock) right join {(String.Concat(dbname, "."))}dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (1=1)";
+            string sql2 = IsExistTargetTime ? $"{dbname}.dbo.{tableName} t with (nolock) right join {dbname}.dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (s.{this.lq(SystemVariable.sourceTime)}>'{start}' and s.{this.lq(SystemVariable.sourceTime)}<='{end}')" : $"{dbname}.dbo.{tableName} t with (nolock) right join {dbname}.dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (1=1)";
 
             var sql3 = $" or t.[{SystemVariable.targetpri}] is null";
             //数据块优化查询
@@ -349,7 +349,7 @@ namespace DBSync.Services
         /// </summary>
         public int IsExistRecord(string dbname, string tablename, string wheresql)
         {
-            return fs.Ado.QuerySingle<int>($"select count(1) from {(String.Concat(dbname, "..", tablename))} where {wheresql}");
+            return fs.Ado.QuerySingle<int>($"select count(1) from {dbname}..{tablename} where {wheresql}");
 
         }
 
@@ -358,7 +358,7 @@ namespace DBSync.Services
         /// </summary>
         public long GetRecordCount(string dbname, string tablename, string wheresql)
         {
-            return fs.Ado.QuerySingle<long>($"select count(1) from {(String.Concat(dbname, "..", tablename))} with(nolock) {(!string.IsNullOrEmpty(wheresql) ? "where " + wheresql : "")}");
+            return fs.Ado.QuerySingle<long>($"select count(1) from {dbname}..{tablename} with(nolock) {(!string.IsNullOrEmpty(wheresql) ? "where " + wheresql : "")}");
 
         }
 
@@ -367,7 +367,7 @@ namespace DBSync.Services
         /// </summary>
         public long GetCurrentIdentity(string dbname, string tablename)
         {
-            return fs.Ado.QuerySingle<long>($"select ident_current('{(String.Concat(dbname, "..", tablename))}')");
+            return fs.Ado.QuerySingle<long>($"select ident_current('{dbname}..{tablename}')");
         }
 
         /// <summary>
@@ -472,7 +472,7 @@ namespace DBSync.Services
         /// </summary>
         public List<FKModel> GetFKs(string dbname, string tablename)
         {
-            return fs.Ado.Query<FKModel>($"select kcu1.column_name fk_column_name,kcu2.table_name ref_table_name from {(String.Concat(dbname, "."))}information_schema.referential_constraints rc inner join {(String.Concat(dbname, "."))}information_schema.key_column_usage kcu1 on rc.constraint_name=kcu1.constraint_name inner join {(String.Concat(dbname, "."))}information_schema.key_column_usage kcu2 on rc.unique_constraint_name=kcu2.constraint_name and kcu1.ordinal_position=kcu2.ordinal_position where kcu1.table_name='{tablename}'");
+            return fs.Ado.Query<FKModel>($"select kcu1.column_name fk_column_name,kcu2.table_name ref_table_name from {dbname}.information_schema.referential_constraints rc inner join {dbname}.information_schema.key_column_usage kcu1 on rc.constraint_name=kcu1.constraint_name inner join {dbname}.information_schema.key_column_usage kcu2 on rc.unique_constraint_name=kcu2.constraint_name and kcu1.ordinal_position=kcu2.ordinal_position where kcu1.table_name='{tablename}'");
         }
 
         /// <summary>
@@ -480,7 +480,7 @@ namespace DBSync.Services
         /// </summary>
         public List<FKModel> GetFKsByParent(string dbname, string tablename)
         {
-            return fs.Ado.Query<FKModel>($"select kcu1.column_name fk_column_name,kcu2.table_name ref_table_name from {(String.Concat(dbname, "."))}information_schema.referential_constraints rc inner join {(String.Concat(dbname, "."))}information_schema.key_column_usage kcu1 on rc.constraint_name=kcu1.constraint_name inner join {(String.Concat(dbname, "."))}information_schema.key_column_usage kcu2 on rc.unique_constraint_name=kcu2.constraint_name and kcu1.ordinal_position=kcu2.ordinal_position where kcu2.table_name='{tablename}'");
+            return fs.Ado.Query<FKModel>($"select kcu1.column_name fk_column_name,kcu2.table_name ref_table_name from {dbname}.information_schema.referential_constraints rc inner join {dbname}.information_schema.key_column_usage kcu1 on rc.constraint_name=kcu1.constraint_name inner join {dbname}.information_schema.key_column_usage kcu2 on rc.unique_constraint_name=kcu2.constraint_name and kcu1.ordinal_position=kcu2.ordinal_position where kcu2.table_name='{tablename}'");
         }
 
         public int UpdateSourceTimeValue(string dbname, string tablename, string wheresql)
@@ -498,7 +498,7 @@ namespace DBSync.Services
         /// </summary>
         public List<string> GetUniqueIndexColumns(string dbname, string tablename, string key)
         {
-            return fs.Ado.Query<string>($"select col_name(t.object_id,c.column_id) IndexName from {(String.Concat(dbname, "."))}sys.indexes i join {(String.Concat(dbname, "."))}sys.tables t on i.object_id=t.object_id left join {(String.Concat(dbname, "."))}sys.index_columns c on i.object_id=c.object_id and i.index_id=c.index_id  where i.object_id=object_id('{tablename}') and is_unique=1");
+            return fs.Ado.Query<string>($"select col_name(t.object_id,c.column_id) IndexName from {dbname}.sys.indexes i join {dbname}.sys.tables t on i.object_id=t.object_id left join {dbname}.sys.index_columns c on i.object_id=c.object_id and i.index_id=c.index_id  where i.object_id=object_id('{tablename}') and is_unique=1");
         }
 
         /// <summary>
