@@ -13,7 +13,7 @@ namespace DBSync
     /// </summary>
     public partial class App : PrismApplication
     {
-        private static Mutex IMutex;
+        private static Mutex SingleInstanceMutex;
 
         private Language.ILanguage lang { get; } = Language.LanguageService.Instance.lang;
 
@@ -31,7 +31,7 @@ namespace DBSync
 
         protected override void OnStartup(StartupEventArgs e)
         {
-            IMutex = new Mutex(true, "DBSync", out bool createdNew);
+            SingleInstanceMutex = new Mutex(true, "DBSync", out bool createdNew);
             if (!createdNew)
             {
                 Shutdown();

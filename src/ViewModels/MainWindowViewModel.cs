@@ -145,12 +145,12 @@ namespace DBSync.ViewModels
             ErrorSignalVM = new SignalViewModel { State = SignalStateEnum.Error };
             SyncJobList = new ObservableCollection<SyncJob>();
             // 查询数据
-            var companies = DatabaseHelper.GetSyncJobList();
-            foreach (var company in companies)
+            var jobs = DatabaseHelper.GetSyncJobList();
+            foreach (var job in jobs)
             {
-                SyncJobList.Add(company);
+                SyncJobList.Add(job);
             }
-            if (companies.Count == 0)
+            if (jobs.Count == 0)
             {
                 SyncJobList.Add(new SyncJob()
                 {
@@ -370,7 +370,7 @@ namespace DBSync.ViewModels
             var result = CommonHelper.ShowView("SyncJobFormView", dictionary) ?? false;
             if (result)
             {
-                OpenSyncJob();
+                ReloadSyncJobList();
             }
             App.Current.Dispatcher.Invoke(() =>
             {
@@ -424,7 +424,7 @@ namespace DBSync.ViewModels
             var result = CommonHelper.ShowView("SyncJobFormView", dictionary) ?? false;
             if (result)
             {
-                OpenSyncJob();
+                ReloadSyncJobList();
             }
             App.Current.Dispatcher.Invoke(() =>
             {
@@ -440,7 +440,7 @@ namespace DBSync.ViewModels
             var result = CommonHelper.ShowView("EntitlementView", UnityHelper.ContainerInstance) ?? false;
             if (result)
             {
-                OpenSyncJob();
+                ReloadSyncJobList();
             }
             App.Current.Dispatcher.Invoke(() =>
             {
@@ -692,7 +692,7 @@ namespace DBSync.ViewModels
         /// <summary>
         /// 表单保存后按本地存储刷新任务列表（运行中的任务保留原对象）
         /// </summary>
-        private void OpenSyncJob()
+        private void ReloadSyncJobList()
         {
             var stored = DatabaseHelper.GetSyncJobList();
             foreach (var job in SyncJobList.Where(p => !stored.Any(s => s.Id == p.Id)).ToList())
@@ -990,7 +990,7 @@ namespace DBSync.ViewModels
             var result = CommonHelper.ShowView("SyncJobFormView", dictionary) ?? false;
             if (result)
             {
-                OpenSyncJob();
+                ReloadSyncJobList();
             }
             App.Current.Dispatcher.Invoke(() =>
             {

@@ -54,11 +54,11 @@ namespace DBSync.Views
             this.notifyIcon.Icon = new System.Drawing.Icon(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wpfapp1.ico"));//程序图标，我放在debug目录下的  
             this.notifyIcon.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.NotifyIcon_MouseDoubleClick);
             this.notifyIcon.MouseClick += new System.Windows.Forms.MouseEventHandler(this.NotifyIcon_MouseClick);
-            System.Windows.Forms.ContextMenu contextMenu1 = new System.Windows.Forms.ContextMenu();
-            System.Windows.Forms.MenuItem showMessageWindow = new System.Windows.Forms.MenuItem("Settings", new EventHandler(Show));//打开面板  
-            System.Windows.Forms.MenuItem CloseMessageWindow = new System.Windows.Forms.MenuItem("Exit", new EventHandler(Close));//关闭面板  
-            contextMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { showMessageWindow, CloseMessageWindow });//设置右键菜单内容  
-            this.notifyIcon.ContextMenu = contextMenu1;//设置托盘具有上下文菜单  
+            System.Windows.Forms.ContextMenu contextMenu = new System.Windows.Forms.ContextMenu();
+            System.Windows.Forms.MenuItem showMenuItem = new System.Windows.Forms.MenuItem("Settings", new EventHandler(Show));//打开面板  
+            System.Windows.Forms.MenuItem exitMenuItem = new System.Windows.Forms.MenuItem("Exit", new EventHandler(Close));//关闭面板  
+            contextMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { showMenuItem, exitMenuItem });//设置右键菜单内容  
+            this.notifyIcon.ContextMenu = contextMenu;//设置托盘具有上下文菜单  
             this.notifyIcon.Visible = true; //设置托盘有效性
         }
 
