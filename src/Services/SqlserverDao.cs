@@ -321,23 +321,22 @@ namespace DBSync.Services
             string sql;
             var targetsqlList = FieldMapList.Where(x => (x.TargetField.IsPrimary == true || (x.TargetIsUnique && x.Key == 1) || x.TargetField.IsAutoIncrement == true) && x.TargetField.Name != SystemVariable.targetpri).ToList();
 
-            List<string> sqls = FieldMapList.Where(x => x.TargetField.Name != SystemVariable.targetpri).Select(p => $"t.{this.lq(p)} {this.lq(p.TargetField.Name)}").ToList();
-            List<string> sqls2 = FieldMapList.Where(x => x.SourceColumn != SystemVariable.sourcepri).Select(p => $"s.{this.lq(p)}={this.lq(p.SourceColumn)}").ToList();
+            List<string> selectColumns = FieldMapList.Where(x => x.TargetField.Name != SystemVariable.targetpri).Select(p => $"t.{this.lq(p)} {this.lq(p.TargetField.Name)}").ToList();
 
-            string sql2 = IsExistTargetTime ? $"{dbname}.dbo.{tableName} t with (nolock) right join {dbname}.dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (s.{this.lq(SystemVariable.sourceTime)}>'{start}' and s.{this.lq(SystemVariable.sourceTime)}<='{end}')" : $"{dbname}.dbo.{tableName} t with (nolock) right join {dbname}.dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (1=1)";
+            string fromSql = IsExistTargetTime ? $"{dbname}.dbo.{tableName} t with (nolock) right join {dbname}.dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (s.{this.lq(SystemVariable.sourceTime)}>'{start}' and s.{this.lq(SystemVariable.sourceTime)}<='{end}')" : $"{dbname}.dbo.{tableName} t with (nolock) right join {dbname}.dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (1=1)";
 
-            var sql3 = $" or t.[{SystemVariable.targetpri}] is null";
+            var newRowCondition = $" or t.[{SystemVariable.targetpri}] is null";
             //数据块优化查询
             if (!string.IsNullOrEmpty(condition))
-                sql2 = sql2 + " and " + condition;
+                fromSql = fromSql + " and " + condition;
             //表缺少对比字段
             if (FieldMapList.Find(x => x.SourceColumn == SystemVariable.sourceTime) == null || FieldMapList.Find(x => x.TargetField.Name == SystemVariable.targetTime) == null)
             {
-                sql = $@"select {String.Join(",", sqls)}  from {sql2} and (cast(s.{this.lq(SystemVariable.sourceTime)} as {this.GetDataTypeString(FieldMapList.Find(x=>x.SourceColumn== SystemVariable.sourceTime))})<>cast(t.{this.lq(SystemVariable.targetTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.TargetField.Name == SystemVariable.targetTime))}) or (t.[{SystemVariable.targetpri}] is null) )";
+                sql = $@"select {String.Join(",", selectColumns)}  from {fromSql} and (cast(s.{this.lq(SystemVariable.sourceTime)} as {this.GetDataTypeString(FieldMapList.Find(x=>x.SourceColumn== SystemVariable.sourceTime))})<>cast(t.{this.lq(SystemVariable.targetTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.TargetField.Name == SystemVariable.targetTime))}) or (t.[{SystemVariable.targetpri}] is null) )";
             }
             else
             {
-                sql = $"select top {PageSize} {String.Join(",", sqls)}  from {sql2} and (cast(s.{this.lq(SystemVariable.sourceTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.SourceColumn == SystemVariable.sourceTime))})<cast(t.{this.lq(SystemVariable.targetTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.TargetField.Name == SystemVariable.targetTime))}){sql3})";
+                sql = $"select top {PageSize} {String.Join(",", selectColumns)}  from {fromSql} and (cast(s.{this.lq(SystemVariable.sourceTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.SourceColumn == SystemVariable.sourceTime))})<cast(t.{this.lq(SystemVariable.targetTime)} as {this.GetDataTypeString(FieldMapList.Find(x => x.TargetField.Name == SystemVariable.targetTime))}){newRowCondition})";
 
             }
 
