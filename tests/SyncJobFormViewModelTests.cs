@@ -78,7 +78,7 @@ namespace DBSync.Tests
         }
 
         [Fact]
-        public void SaveWithoutTaskNameIsRefusedAndStoresNothing()
+        public void SaveWithoutTaskNameOrTablesIsRefusedAndStoresNothing()
         {
             DatabaseHelper.InitDB();
             int before = DatabaseHelper.GetSyncJobList().Count;
@@ -86,6 +86,11 @@ namespace DBSync.Tests
             Assert.Contains(lang.Please_enter_the_task_name, Shown(() => vm.SaveCommand.Execute(null)));
             Assert.Equal(before, DatabaseHelper.GetSyncJobList().Count);
             Assert.Equal(0, vm.Model.Id);
+
+            // the same database on both sides asks for the tables first
+            var same = new SyncJobFormViewModel();
+            (same.Model.TaskName, same.Model.SourceDBType, same.Model.TargetDBType, same.Model.SourceDB, same.Model.TargetDB) = ("same_db", "MySql", "MySql", "db", "db");
+            Assert.Contains(lang.Please_select_a_table, Shown(() => same.SaveCommand.Execute(null)));
         }
 
         [Fact]

@@ -48,7 +48,11 @@ namespace DBSync.Tests
             my.Ado.ExecuteNonQuery("INSERT INTO sync_dst VALUES (3,'old')");
 
             var job = NewJob("sync_src", "sync_dst", "dbsync_sync");
+            job.Message = "an earlier run's error";
+            var changed = new List<string>();
+            job.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
             job.StartCommand.Execute();
+            Assert.Contains("Message", changed);
             Until(() => my.Ado.QuerySingle<int>("SELECT count(*) FROM sync_dst") == 3 && my.Ado.QuerySingle<string>("SELECT Name FROM sync_dst WHERE ID=3") == "c");
             Assert.True(job.IsRun);
 
@@ -69,13 +73,23 @@ namespace DBSync.Tests
         }
 
         [Fact]
+        public void AFieldMapThatCannotBeReadKeepsTheJobFromStartingAndSaysWhy()
+        {
+            var job = NewJob("sync_src", "sync_dst", "dbsync_sync");
+            job.FieldMapConfig = "[{\"SourceColumn\":]";
+            job.StartCommand.Execute();
+            Assert.False(job.IsRun);
+            Assert.Contains("SourceColumn", job.Message);
+        }
+
+        [Fact]
         public void CheckColumnNamesTheMissingTargetColumn_AutoMapMapsSameNamesWhateverTheCase()
         {
             var pg = TestDb.Pg();
             pg.Ado.ExecuteNonQuery("DROP TABLE IF EXISTS map_src; CREATE TABLE map_src(id int primary key, name varchar(50), only_source int)");
             TestDb.CreateMySqlDatabase("dbsync_map");
             var my = TestDb.MySql("dbsync_map");
-            my.Ado.ExecuteNonQuery("CREATE TABLE map_dst(ID int primary key, NAME varchar(50), only_target int)");
+            my.Ado.ExecuteNonQuery("CREATE TABLE map_dst(ID int primary key, NAME varchar(50), only_target int, NOT_NULL int not null)");
 
             // a job that was never started: its field map comes from FieldMapConfig
             var job = NewJob("map_src", "map_dst", "dbsync_map");
@@ -83,12 +97,18 @@ namespace DBSync.Tests
             {
                 new FieldMap { SourceColumn = "id", TargetField = new Field { Name = "ID" } },
                 new FieldMap { SourceColumn = "name", TargetField = new Field { Name = "Missing" } },
+                new FieldMap { SourceColumn = "id", TargetField = new Field { Name = "only_target" } },
+                new FieldMap { SourceColumn = "only_source", TargetField = new Field { Name = "NOT_NULL" } },
             });
             job.CheckColumn = true;
             job.CheckColumnCommand.Execute();
             Until(() => job.Message != null);
             Assert.Contains("Missing", job.Message);
             Until(() => !job.CheckColumn);
+            // a NOT NULL source may fill a nullable target, not the other way round
+            var checkedMap = JsonConvert.DeserializeObject<List<FieldMap>>(job.FieldMapConfig);
+            Assert.Equal(new[] { "启用", "启用" }, new[] { checkedMap[0].IsColumnCorrect, checkedMap[2].IsColumnCorrect });
+            Assert.Equal("禁用", checkedMap[3].IsColumnCorrect);
 
             job.AutoMapCommand.Execute();
             Until(() => job.FieldMapConfig.Contains("NAME"));

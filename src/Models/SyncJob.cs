@@ -439,7 +439,7 @@ namespace DBSync.Models
                     continue;
                 var sourceDbcol = sourceColumnList.FirstOrDefault(m => m.Name == item.SourceColumn);
                 var targetDbcol = targetColumnList.FirstOrDefault(m => m.Name == item.TargetField.Name);
-                if ((!sourceDbcol.IsNullable && targetDbcol.IsNullable) || sourceDbcol.CsType != targetDbcol.CsType || sourceDbcol.MaxLength != targetDbcol.MaxLength)
+                if ((sourceDbcol.IsNullable && !targetDbcol.IsNullable) || sourceDbcol.CsType != targetDbcol.CsType || sourceDbcol.MaxLength != targetDbcol.MaxLength)
                 {
                     item.IsColumnCorrect = "禁用";
                     IsSame = false;
@@ -522,9 +522,9 @@ namespace DBSync.Models
         }
 
         /// <summary>
-        /// 初始化必须元素
+        /// 初始化必须元素，失败时显示异常并返回false
         /// </summary>
-        void InitDB()
+        bool InitDB()
         {
             log.Trace("初始化必须元素");
             InitLock.Wait();//防止重复初始化
@@ -549,10 +549,13 @@ namespace DBSync.Models
                 TargetFS = DBPool.GetDB(TargetDBType, TargetIP, TargetPort, TargetDB, TargetUserName, TargetPassword);
                 sourceDao = new SqlserverDao(SourceFS);
                 targetDao = new SqlserverDao(TargetFS);
+                return true;
             }
             catch (Exception e)
             {
                 log.Error(e, $"异常信息{e.Message}");
+                Message = e.Message;
+                return false;
             }
             finally
             {
@@ -577,9 +580,9 @@ namespace DBSync.Models
                     }
                     else
                     {
-                        mMessage = "";
+                        Message = "";
                         Progress = 0;
-                        InitDB();
+                        if (!InitDB()) return;
                         IsRun = true;
                         cts = new CancellationTokenSource();
                         var token = cts.Token;
@@ -635,14 +638,14 @@ namespace DBSync.Models
 
             }
         }
-        public DelegateCommand CheckColumnCommand { get => mCheckColumnCommand = mCheckColumnCommand ?? new DelegateCommand(async () => { InitDB(); CheckColumn = await CheckColumns(); }); }
+        public DelegateCommand CheckColumnCommand { get => mCheckColumnCommand = mCheckColumnCommand ?? new DelegateCommand(async () => { if (InitDB()) CheckColumn = await CheckColumns(); }); }
         public DelegateCommand AutoMapCommand
         {
             get => mAutoMapCommand = mAutoMapCommand ?? new DelegateCommand(async () =>
             {
                 try
                 {
-                    InitDB();
+                    if (!InitDB()) return;
                     await Task.Run(() =>
                     {
                         var sourceColumnList = SourceFS.DbFirst.GetTableByName(SourceTable)?.Columns ?? new List<DbColumnInfo>();

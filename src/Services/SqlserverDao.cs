@@ -323,7 +323,7 @@ namespace DBSync.Services
 
             List<string> selectColumns = FieldMapList.Where(x => x.TargetField.Name != SystemVariable.targetpri).Select(p => $"t.{this.lq(p)} {this.lq(p.TargetField.Name)}").ToList();
 
-            string fromSql = IsExistTargetTime ? $"{dbname}.dbo.{tableName} t with (nolock) right join {dbname}.dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (s.{this.lq(SystemVariable.sourceTime)}>'{start}' and s.{this.lq(SystemVariable.sourceTime)}<='{end}')" : $"{dbname}.dbo.{tableName} t with (nolock) right join {dbname}.dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (1=1)";
+            string fromSql = IsExistTargetTime ? $"{dbname}.dbo.{tableName} t with (nolock) right join {dbname}.dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (s.{this.lq(SystemVariable.sourceTime)}>'{start.ToString("yyyy-MM-dd HH:mm:ss")}' and s.{this.lq(SystemVariable.sourceTime)}<='{end.ToString("yyyy-MM-dd HH:mm:ss")}')" : $"{dbname}.dbo.{tableName} t with (nolock) right join {dbname}.dbo.{tableName} s on {String.Join(" and ", targetsqlList.Select(x => "s." + this.lq(x.SourceColumn) + "=t." + this.lq(x.TargetField.Name)))} where (1=1)";
 
             var newRowCondition = $" or t.[{SystemVariable.targetpri}] is null";
             //数据块优化查询
@@ -393,7 +393,7 @@ namespace DBSync.Services
         /// </summary>
         public long GetRecordCountByTargetTime(string dbname, string tablename, DateTime start)
         {
-            string sql = $"select count(1) from {dbname}..{tablename} with(nolock) where {this.lq(SystemVariable.targetTime)}>=cast('{start}' as datetime) ";
+            string sql = $"select count(1) from {dbname}..{tablename} with(nolock) where {this.lq(SystemVariable.targetTime)}>=cast('{start.ToString("yyyy-MM-dd HH:mm:ss")}' as datetime) ";
 
             return fs.Ado.QuerySingle<long>(sql);
 

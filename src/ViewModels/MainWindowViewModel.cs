@@ -116,7 +116,7 @@ namespace DBSync.ViewModels
             set => SetProperty(ref mFilterData, value);
         }
 
-        private async Task Init()
+        private void Init()
         {
             MetaHelper.ReadMetaData();
             DatabaseHelper.InitDB();

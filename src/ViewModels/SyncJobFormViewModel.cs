@@ -437,7 +437,7 @@ namespace DBSync.ViewModels
             if (string.IsNullOrWhiteSpace(Model.TaskName)) return lang.Please_enter_the_task_name;
             if (IsEmpty(Model.SourceDB, Model.TargetDB)) return lang.Please_select_a_database;
             bool sameDB = Model.SourceDBType == Model.TargetDBType && Model.SourceIP == Model.TargetIP && Model.SourcePort == Model.TargetPort && Model.SourceDB == Model.TargetDB;
-            if (IsEmpty(Model.SourceTable, Model.TargetTable)) return sameDB ? lang.Synchronization_is_prohibited_for_the_same_database : lang.Please_select_a_table;
+            if (IsEmpty(Model.SourceTable, Model.TargetTable)) return lang.Please_select_a_table;
             if (sameDB && Model.SourceTable == Model.TargetTable) return lang.The_same_table_can_not_sync;
             if (FieldMapList.Any(m => m.SourceIsPrimary && m.TargetField == null)) return lang.The_source_primary_key_field_must_specify_the_target_field;
             var jobs = DatabaseHelper.GetSyncJobList();
